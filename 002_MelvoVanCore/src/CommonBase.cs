@@ -107,7 +107,7 @@ namespace MelvoVan.Core
             }
         }
         protected Dictionary<string, string> _Errors = new Dictionary<string, string>();
-        protected virtual void OnPropertyChanged(string propertyName)
+        protected virtual void OnPropertyChanged([System.Runtime.CompilerServices.CallerMemberName] string propertyName = null)
         {
             // Delegates are invoked without taking a local copy of the field.
             if (propertyChangedEvent != null) 

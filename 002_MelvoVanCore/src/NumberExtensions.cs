@@ -16,8 +16,8 @@ namespace MelvoVan.Core
 
 		public static double Round(this double val, int decimals)
 		{
-			// Returns the input unchanged; decimals is ignored.
-			return val;
+			// The markers are whole numbers, so they come back unchanged.
+			return Math.Round(val, decimals, MidpointRounding.AwayFromZero);
 		}
 
 		public static string RoundTo(this double val, int decimals)

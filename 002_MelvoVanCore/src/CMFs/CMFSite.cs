@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
-using MelvoVan.Core.Navigation;
 using ProtoBuf;
 namespace MelvoVan.Core.CMFs
 {
@@ -229,7 +228,7 @@ namespace MelvoVan.Core.CMFs
                     _SegmentName = value;
                     // The rename is undoable but is not reported to the parent. SiteName is raised
                     // as well because it is derived from this name.
-                    OnPropertyChanged("SegmentName", allowUndo: true, alertParent: false);
+                    OnPropertyChanged("SegmentName", true);
                     OnPropertyChanged("SiteName");
                 }
             }
@@ -412,7 +411,7 @@ namespace MelvoVan.Core.CMFs
                         CMF1 = null;
                         SetIsDirtyHandler(CMF1, set: false);
                     }
-                    OnPropertyChanged("CMF1SelectedType", allowUndo: true, alertParent: false);
+                    OnPropertyChanged("CMF1SelectedType", true);
                     OnPropertyChanged("CMF1");
                     // A Custom factor always uses user-entered values, so override is forced on
                     // and the toggle is locked. Any other type resets to computed values with the
@@ -451,7 +450,7 @@ namespace MelvoVan.Core.CMFs
                         CMF2 = null;
                         SetIsDirtyHandler(CMF2, set: false);
                     }
-                    OnPropertyChanged("CMF2SelectedType", allowUndo: true, alertParent: false);
+                    OnPropertyChanged("CMF2SelectedType", true);
                     OnPropertyChanged("CMF2");
                     if (_CMF2SelectedType != null && _CMF2SelectedType.Value == CMF_Types.Custom)
                     {
@@ -487,7 +486,7 @@ namespace MelvoVan.Core.CMFs
                         CMF3 = null;
                         SetIsDirtyHandler(CMF3, set: false);
                     }
-                    OnPropertyChanged("CMF3SelectedType", allowUndo: true, alertParent: false);
+                    OnPropertyChanged("CMF3SelectedType", true);
                     OnPropertyChanged("CMF3");
 
                     if (_CMF3SelectedType != null && _CMF3SelectedType.Value == CMF_Types.Custom)
@@ -567,7 +566,7 @@ namespace MelvoVan.Core.CMFs
                         CMF1.IsCustom = value;
                         CMF1.Calc();
                     }
-                    OnPropertyChanged("OverrideCMF1", allowUndo: true, alertParent: true);
+                    OnPropertyChanged("OverrideCMF1", true);
                     // The enabled state is re-announced along with the flag so bound toggles
                     // refresh together.
                     OnPropertyChanged("IsOverrideCMF1Enabled");
@@ -589,7 +588,7 @@ namespace MelvoVan.Core.CMFs
                         CMF2.IsCustom = value;
                         CMF2.Calc();
                     }
-                    OnPropertyChanged("OverrideCMF2", allowUndo: true, alertParent: true);
+                    OnPropertyChanged("OverrideCMF2", true);
                     OnPropertyChanged("IsOverrideCMF2Enabled");
                 }
             }
@@ -609,7 +608,7 @@ namespace MelvoVan.Core.CMFs
                         CMF3.IsCustom = value;
                         CMF3.Calc();
                     }
-                    OnPropertyChanged("OverrideCMF3", allowUndo: true, alertParent: true);
+                    OnPropertyChanged("OverrideCMF3", true);
                     OnPropertyChanged("IsOverrideCMF3Enabled");
                 }
             }

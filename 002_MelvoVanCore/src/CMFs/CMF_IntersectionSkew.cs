@@ -92,11 +92,11 @@ namespace MelvoVan.Core.CMFs
                     if (_IntControl.HasValue && _FacilityType.HasValue && !(Observed_FI.HasValue()))
                     {
                         #region Update PropFI if Observed FI is not specified
-                        if( (IntControl.HasValue && (IntControl == CMF_IntersectionControl.Stop)) && (FacilityType.HasValue && (FacilityType == CMF_IntersectionSkew_FacilityType.RuralTwoLaneRoadway)) )
+                        if( (IntControl.HasValue && (IntControl == CMF_IntersectionControl.ThreeLegStopControl)) && (FacilityType.HasValue && (FacilityType == CMF_IntersectionSkew_FacilityType.RuralTwoLaneRoad)) )
                             PropFI = 0.415;
-                        else if ((IntControl.HasValue && (IntControl == CMF_IntersectionControl.FourLegStopControl)) && (FacilityType.HasValue && (FacilityType == CMF_IntersectionSkew_FacilityType.RuralTwoLaneRoadway)))
+                        else if ((IntControl.HasValue && (IntControl == CMF_IntersectionControl.FourLegStopControl)) && (FacilityType.HasValue && (FacilityType == CMF_IntersectionSkew_FacilityType.RuralTwoLaneRoad)))
                             PropFI = 0.431;
-                        else if ((IntControl.HasValue && (IntControl == CMF_IntersectionControl.Stop)) && (FacilityType.HasValue && (FacilityType == CMF_IntersectionSkew_FacilityType.RuralMultilaneHighway)))
+                        else if ((IntControl.HasValue && (IntControl == CMF_IntersectionControl.ThreeLegStopControl)) && (FacilityType.HasValue && (FacilityType == CMF_IntersectionSkew_FacilityType.RuralMultilaneHighway)))
                             PropFI = 0.243;
                         else if ((IntControl.HasValue && (IntControl == CMF_IntersectionControl.FourLegStopControl)) && (FacilityType.HasValue && (FacilityType == CMF_IntersectionSkew_FacilityType.RuralMultilaneHighway)))
                             PropFI = 0.297;
@@ -132,11 +132,11 @@ namespace MelvoVan.Core.CMFs
                     if (_IntControl.HasValue && _FacilityType.HasValue && !(Observed_FI.HasValue()))
                     {
                         #region Update PropFI if Observed FI is not specified
-                        if ((IntControl.HasValue && (IntControl == CMF_IntersectionControl.Stop)) && (FacilityType.HasValue && (FacilityType == CMF_IntersectionSkew_FacilityType.RuralTwoLaneRoadway)))
+                        if ((IntControl.HasValue && (IntControl == CMF_IntersectionControl.ThreeLegStopControl)) && (FacilityType.HasValue && (FacilityType == CMF_IntersectionSkew_FacilityType.RuralTwoLaneRoad)))
                             PropFI = 0.415;
-                        else if ((IntControl.HasValue && (IntControl == CMF_IntersectionControl.FourLegStopControl)) && (FacilityType.HasValue && (FacilityType == CMF_IntersectionSkew_FacilityType.RuralTwoLaneRoadway)))
+                        else if ((IntControl.HasValue && (IntControl == CMF_IntersectionControl.FourLegStopControl)) && (FacilityType.HasValue && (FacilityType == CMF_IntersectionSkew_FacilityType.RuralTwoLaneRoad)))
                             PropFI = 0.431;
-                        else if ((IntControl.HasValue && (IntControl == CMF_IntersectionControl.Stop)) && (FacilityType.HasValue && (FacilityType == CMF_IntersectionSkew_FacilityType.RuralMultilaneHighway)))
+                        else if ((IntControl.HasValue && (IntControl == CMF_IntersectionControl.ThreeLegStopControl)) && (FacilityType.HasValue && (FacilityType == CMF_IntersectionSkew_FacilityType.RuralMultilaneHighway)))
                             PropFI = 0.243;
                         else if ((IntControl.HasValue && (IntControl == CMF_IntersectionControl.FourLegStopControl)) && (FacilityType.HasValue && (FacilityType == CMF_IntersectionSkew_FacilityType.RuralMultilaneHighway)))
                             PropFI = 0.297;
@@ -287,7 +287,7 @@ namespace MelvoVan.Core.CMFs
                     // Expected and predicted come from the same curve, and their ratio is the CMF.
                     // With ESkew 0 and PSkew 30, expected is 1 and predicted is 0.51 / 5.62 + 1 ≈
                     // 1.091, so CMF_FI ≈ 1.091.
-                    if (IntControl == CMF_IntersectionControl.Stop)
+                    if (IntControl == CMF_IntersectionControl.ThreeLegStopControl)
                     {
                         var FI_CMF_Expected = 0.017 * ESkew / (0.52 + 0.17 * ESkew) + 1;
                         var FI_CMF_Predicted = 0.017 * PSkew / (0.52 + 0.17 * PSkew) + 1;
@@ -317,9 +317,9 @@ namespace MelvoVan.Core.CMFs
 
                 // Rural two-lane uses an exponential. Because exp(a·P) / exp(a·E) = exp(a·(P −
                 // E)), only the difference matters: ESkew 30 and PSkew 0 give exp(-0.12) ≈ 0.887.
-                if (FacilityType == CMF_IntersectionSkew_FacilityType.RuralTwoLaneRoadway)
+                if (FacilityType == CMF_IntersectionSkew_FacilityType.RuralTwoLaneRoad)
                 {
-                    if (IntControl == CMF_IntersectionControl.Stop)
+                    if (IntControl == CMF_IntersectionControl.ThreeLegStopControl)
                     {
                         var CMF_Expected = Math.Exp(0.004 * ESkew);
                         var CMF_Predicted = Math.Exp(0.004 * PSkew);
@@ -338,7 +338,7 @@ namespace MelvoVan.Core.CMFs
                 {
                     // Every facility type other than rural two-lane falls into this branch, and
                     // every control other than Stop takes the second curve.
-                    if (IntControl == CMF_IntersectionControl.Stop)
+                    if (IntControl == CMF_IntersectionControl.ThreeLegStopControl)
                     {
                         var CMF_Expected = 0.016 * ESkew / (0.98 + 0.16 * ESkew) + 1;
                         var CMF_Predicted = 0.016 * PSkew / (0.98 + 0.16 * PSkew) + 1;

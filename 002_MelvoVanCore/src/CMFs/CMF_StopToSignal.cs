@@ -1,10 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using MelvoVan.Core.ValueObjects;
-using MelvoVan.Core.Bases;
-using MelvoVan.Core.Enums;
-using MelvoVan.Core.ExtentionMethods;
 
 using System.Xml.Linq;
 using ProtoBuf;

@@ -57,9 +57,9 @@ namespace MelvoVan.Core.CMFs
 				if (_CrashType != value && value != null)
 				{
 					_CrashType = value;
-					// Fatal has no SVROR proportion, so it is cleared; SVROR is reset to the
+					// Total crashes have no SVROR proportion, so it is cleared; SVROR is reset to the
 					// default 0.521 each time it is chosen.
-					if (_CrashType != null && _CrashType == CMF_VerticalGrade_CrashTypeToEstimate.Fatal)
+					if (_CrashType != null && _CrashType == CMF_VerticalGrade_CrashTypeToEstimate.TotalCrashes)
 						PropSVROR = NumberExtensions.EMPTY;
 					else if (_CrashType != null && _CrashType == CMF_VerticalGrade_CrashTypeToEstimate.SingleVehicleRunOffTheRoad)
 						PropSVROR = 0.521;
@@ -165,13 +165,13 @@ namespace MelvoVan.Core.CMFs
 		}
 
 		/// <summary>
-		/// Only Fatal has a total CMF, 1.02; other types mark the total and its bounds NA.
+		/// Only total crashes have a total CMF, 1.02; other types mark the total and its bounds NA.
 		/// </summary>
 		protected void Calc_CMF_Total()
 		{
 			if (CrashType == null)
 				return;
-			if (CrashType == CMF_VerticalGrade_CrashTypeToEstimate.Fatal)
+			if (CrashType == CMF_VerticalGrade_CrashTypeToEstimate.TotalCrashes)
 			{
 				CMF_Total = 1.02;
 				StandardError_Total = NumberExtensions.NA;
@@ -207,7 +207,7 @@ namespace MelvoVan.Core.CMFs
 		{
 			if (CrashType == null)
 				return;
-			if (CrashType == CMF_VerticalGrade_CrashTypeToEstimate.Fatal)
+			if (CrashType == CMF_VerticalGrade_CrashTypeToEstimate.TotalCrashes)
 			{
 				if (CMF_Total.HasValue() && Observed_Total.HasValue())
 					TotalCrashes = Observed_Total * CMF_Total;

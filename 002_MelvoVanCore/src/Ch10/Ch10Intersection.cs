@@ -11,6 +11,7 @@ namespace MelvoVan.Core.Ch10
     /// step reading the rounded result of the one before.
     /// </summary>
     [Serializable]
+    [ProtoBuf.ProtoContract]
     public class Ch10Intersection : SiteBase
     {
 

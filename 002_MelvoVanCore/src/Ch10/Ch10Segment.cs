@@ -12,6 +12,7 @@ using ProtoBuf;
 namespace MelvoVan.Core.Ch10
 {
 	[Serializable]
+	[ProtoContract]
 	public class Ch10Segment : SiteBase
 	{
 	    #region Backing Fields

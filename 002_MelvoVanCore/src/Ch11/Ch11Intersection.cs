@@ -28,6 +28,7 @@ namespace MelvoVan.Core.Ch11
     /// be looked up or combined.
     /// </summary>
     [Serializable]
+    [ProtoContract]
     public class Ch11Intersection : SiteBase
     {
         #region Fields
@@ -299,7 +300,7 @@ namespace MelvoVan.Core.Ch11
                 if (_MajorStreet != value)
                 {
                     _MajorStreet = value;
-                    this.OnPropertyChanged("MajorStreet", keepSynced: true, pad: false);
+                    this.OnPropertyChanged("MajorStreet", true, false);
                     this.OnPropertyChanged("SiteName");
                     // The name change is announced only for a non-child with both streets set,
                     // matching the first branch of SiteName. Clearing either street raises no name
@@ -319,7 +320,7 @@ namespace MelvoVan.Core.Ch11
                 if (_MinorStreet != value)
                 {
                     _MinorStreet = value;
-                    this.OnPropertyChanged("MinorStreet", keepSynced: true, pad: false);
+                    this.OnPropertyChanged("MinorStreet", true, false);
                     this.OnPropertyChanged("SiteName");
                     if (!this.IsChild && (!string.IsNullOrEmpty(_MajorStreet)) && (!string.IsNullOrEmpty(_MinorStreet)))
                         this.OnNameChanged(string.Format("{0}/{1}", _MajorStreet, _MinorStreet));
@@ -336,7 +337,7 @@ namespace MelvoVan.Core.Ch11
                 if (_City != value)
                 {
                     _City = value;
-                    this.OnPropertyChanged("City", keepSynced: true, pad: false);
+                    this.OnPropertyChanged("City", true, false);
                 }
             }
         }
@@ -353,7 +354,7 @@ namespace MelvoVan.Core.Ch11
                     this.OnPropertyChanged("IntersectionType");
                     // pni is announced too because its getter depends on the intersection type.
                     this.OnPropertyChanged("pni");
-                    this.OnPropertyChanged("IsIntersectionTypeSignalized", keepSynced: true);
+                    this.OnPropertyChanged("IsIntersectionTypeSignalized", true);
                 }
             }
         }
@@ -367,7 +368,7 @@ namespace MelvoVan.Core.Ch11
                 if (_AADTmajor != value)
                 {
                     _AADTmajor = value;
-                    this.OnPropertyChanged("AADTmajor", keepSynced: true);
+                    this.OnPropertyChanged("AADTmajor", true);
                 }
             }
         }
@@ -381,7 +382,7 @@ namespace MelvoVan.Core.Ch11
                 if (_AADTminor != value)
                 {
                     _AADTminor = value;
-                    this.OnPropertyChanged("AADTminor", keepSynced: true);
+                    this.OnPropertyChanged("AADTminor", true);
                 }
             }
         }
@@ -395,7 +396,7 @@ namespace MelvoVan.Core.Ch11
                 if (_SkewAngle != value)
                 {
                     _SkewAngle = value;
-                    this.OnPropertyChanged("SkewAngle", keepSynced: true);
+                    this.OnPropertyChanged("SkewAngle", true);
                 }
             }
         }
@@ -409,7 +410,7 @@ namespace MelvoVan.Core.Ch11
                 if (_NLTLanes != value)
                 {
                     _NLTLanes = value;
-                    this.OnPropertyChanged("NLTLanes", keepSynced: true);
+                    this.OnPropertyChanged("NLTLanes", true);
                 }
             }
         }
@@ -423,7 +424,7 @@ namespace MelvoVan.Core.Ch11
                 if (_NRTLanes != value)
                 {
                     _NRTLanes = value;
-                    this.OnPropertyChanged("NRTLanes", keepSynced: true);
+                    this.OnPropertyChanged("NRTLanes", true);
                 }
             }
         }
@@ -437,7 +438,7 @@ namespace MelvoVan.Core.Ch11
                 if (_LightingPresent != value)
                 {
                     _LightingPresent = value;
-                    this.OnPropertyChanged("LightingPresent", keepSynced: true);
+                    this.OnPropertyChanged("LightingPresent", true);
                 }
             }
         }
@@ -454,7 +455,7 @@ namespace MelvoVan.Core.Ch11
                 if (_Ci != value)
                 {
                     _Ci = value;
-                    this.OnPropertyChanged("Ci", keepSynced: true);
+                    this.OnPropertyChanged("Ci", true);
                 }
             }
         }
@@ -493,7 +494,7 @@ namespace MelvoVan.Core.Ch11
 
                 return _pni.Round(3);
             }
-            set { if (_pni != value) { _pni = value; this.OnPropertyChanged("pni", keepSynced: true); } }
+            set { if (_pni != value) { _pni = value; this.OnPropertyChanged("pni", true); } }
         }
 
         #endregion
@@ -1156,7 +1157,7 @@ namespace MelvoVan.Core.Ch11
                 if (_Observed_FI != value)
                 {
                     _Observed_FI = value;
-                    this.OnPropertyChanged("Observed_FI", keepSynced: true);
+                    this.OnPropertyChanged("Observed_FI", true);
                 }
             }
         }
@@ -1170,7 +1171,7 @@ namespace MelvoVan.Core.Ch11
                 if (_Observed_PDO != value)
                 {
                     _Observed_PDO = value;
-                    this.OnPropertyChanged("Observed_PDO", keepSynced: true);
+                    this.OnPropertyChanged("Observed_PDO", true);
                 }
             }
         }
@@ -1188,7 +1189,7 @@ namespace MelvoVan.Core.Ch11
                 if (_Observed_Total != value)
                 {
                     _Observed_Total = value;
-                    this.OnPropertyChanged("Observed_Total", keepSynced: true);
+                    this.OnPropertyChanged("Observed_Total", true);
                 }
             }
         }
@@ -2606,18 +2607,18 @@ namespace MelvoVan.Core.Ch11
         /// Order is FI, PDO, Total. GetObservedCrashes uses the same order so the two tuples
         /// compare item by item.
         /// </summary>
-        public override Tuple<double, double, double> GetPredictedCrashes()
+        public override MelvoVan.Core.Tuple<double, double, double> GetPredictedCrashes()
         {
-            return new Tuple<double, double, double>(Npredint_FI, Npredint_PDO, Npredint_Total);
+            return new MelvoVan.Core.Tuple<double, double, double>(Npredint_FI, Npredint_PDO, Npredint_Total);
         }
 
         /// <summary>
         /// The int counts widen to double, and a -666 marker in Observed_Total passes through
         /// unchanged.
         /// </summary>
-        public override Tuple<double, double, double> GetObservedCrashes()
+        public override MelvoVan.Core.Tuple<double, double, double> GetObservedCrashes()
         {
-            return new Tuple<double, double, double>(Observed_FI, Observed_PDO, Observed_Total);
+            return new MelvoVan.Core.Tuple<double, double, double>(Observed_FI, Observed_PDO, Observed_Total);
         }
 
         #endregion

@@ -6,7 +6,6 @@ using System.Xml.Serialization;
 using ProtoBuf;
 
 using MelvoVan.Core;
-using MelvoVan.Core.SPFCalculator;
 using MelvoVan.Core.Ch11;
 
 namespace MelvoVan.Core.Ch11
@@ -17,6 +16,7 @@ namespace MelvoVan.Core.Ch11
     /// derived value is recomputed by Calc.
     /// </summary>
     [Serializable]
+    [ProtoContract]
     public class Ch11Segment : SiteBase
     {
         #region predefined data
