@@ -1,6 +1,10 @@
+using System;
+using System.IO;
+using System.Windows;
 using System.Windows.Threading;
-using MelvoVan.Extensions;
 using NLog;
+using NLog.Config;
+using NLog.Targets;
 
 namespace MelvoVanWPF
 {
@@ -22,6 +26,26 @@ namespace MelvoVanWPF
         {
             ReportError(e.Exception);
             e.Handled = true;
+        }
+
+        /// <summary>
+        /// Writes every log (App.Log, Management._Logger, ...) to a file in the user's local application data folder.
+        /// </summary>
+        private void CreateNLog()
+        {
+            LoggingConfiguration config = new LoggingConfiguration();
+            config.AddRuleForAllLevels(new FileTarget("file")
+            {
+                FileName = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "MelvoVan", "MelvoVan.log")
+            });
+            LogManager.Configuration = config;
+            Log = LogManager.GetCurrentClassLogger();
+        }
+
+        private void ReportError(Exception ex)
+        {
+            Log.Error(ex, "Unhandled UI error");
+            MessageBox.Show(ex.Message, "MelvoVan - Error", MessageBoxButton.OK, MessageBoxImage.Error);
         }
     }
 }

@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using System.Windows;
 using System.Windows.Data;
 using System.Globalization;
@@ -155,6 +156,59 @@ namespace MelvoVanWPF.Common
 
             return value;
 
+        }
+    }
+
+    #endregion
+
+    #region Display Converters
+
+    /// <summary>
+    /// Shows the text the dictionary (the converter parameter) holds for the bound value.
+    /// </summary>
+    public class EnumToStringConverter : IValueConverter
+    {
+        public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
+        {
+            // Every Dictionary<TKey, string> passed here is also a non-generic IDictionary.
+            IDictionary map = parameter as IDictionary;
+
+            if (value == null || map == null || !map.Contains(value))
+            {
+                return string.Empty;
+            }
+
+            return map[value];
+        }
+
+        public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
+        {
+            throw new NotSupportedException();
+        }
+    }
+
+    public class IntEnumToStringConverter : EnumToStringConverter { }
+
+    public class DoubleEnumToStringConverter : EnumToStringConverter { }
+
+    public class StringEnumToStringConverter : EnumToStringConverter { }
+
+    [ValueConversion(typeof(bool), typeof(string))]
+    public class BoolToStringConverter : IValueConverter
+    {
+        public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
+        {
+            if (value == null)
+            {
+                return string.Empty;
+            }
+
+            return (bool)value ? "Yes" : "No";
+        }
+
+        public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
+        {
+            throw new NotSupportedException();
         }
     }
 

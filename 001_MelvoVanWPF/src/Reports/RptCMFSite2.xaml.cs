@@ -7,7 +7,6 @@ namespace MelvoVanWPF.Reports
     using System.Windows.Controls.Primitives;
     using System.Windows.Media.Animation;
     using MelvoVan.Core;
-    using MelvoVan.Core.Core;
     using NLog;
 
     public partial class RptCMFSite2 : UserControl

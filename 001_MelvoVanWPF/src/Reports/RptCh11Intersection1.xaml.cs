@@ -1,7 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
 
-using MelvoVan.Core.Base;
 using MelvoVan.Core.Ch11;
 
 using MelvoVanWPF.Common;

@@ -6,7 +6,6 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using MelvoVan.Core;
 using MelvoVan.Core.CMFs;
-using MelvoVan.Core.Utils;
 using System.ComponentModel;
 using System.Security.Principal;
 

@@ -1,3 +1,4 @@
+using MelvoVanWPF.Common;
 namespace MelvoVanWPF.UserControls
 {
   using System;
@@ -10,8 +11,6 @@ namespace MelvoVanWPF.UserControls
   using System.Windows.Data;
   using MelvoVan.Core;
   using MelvoVan.Core.Ch10;
-  using MelvoVan.Core.CrashPrediction;
-  using MelvoVanWPF.Common;
 
   /// <summary>
   /// Interaction logic for UCCh10Segment.xaml
