@@ -358,10 +358,10 @@ namespace MelvoVan.Core
         /// <returns>Type double</returns>
         public virtual double GetTotalPredictedCrashes(CrashType crashType)
         {
-            // Total maps to Item1 and PDO to Item2. Every other crash type falls through to Item3.
+            // The tuple is (FI, PDO, Total): FI maps to Item1, PDO to Item2 and Total to Item3.
             switch (crashType)
             {
-                case CrashType.Total:
+                case CrashType.FI:
                     return GetPredictedCrashes().Item1;
                 case CrashType.PDO:
                     return GetPredictedCrashes().Item2;
@@ -400,8 +400,7 @@ namespace MelvoVan.Core
         /// <returns>Type Tuple ( double, double, double ).</returns>
         public Tuple<double, double, double> GetExpectedCrashes()
         {
-            // Returns the rounded values in FI, PDO, Total order. This differs from the
-            // Total-first order that GetTotalPredictedCrashes reads.
+            // Returns the rounded values in FI, PDO, Total order, as GetPredictedCrashes does.
             return new Tuple<double, double, double>(Nexpected_FI, Nexpected_PDO, Nexpected_Total);
         }
 

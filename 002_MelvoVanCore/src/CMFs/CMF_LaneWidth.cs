@@ -447,20 +447,20 @@ namespace MelvoVan.Core.CMFs
         public static TupleList<CMF_LaneWidths, CMF_LaneWidths, double> CMF_DividedMultilaneRoadways_GT2000 = new TupleList<CMF_LaneWidths, CMF_LaneWidths, double>()
         {
             {CMF_LaneWidths.GTE12, CMF_LaneWidths.GTE12, 1},
-            {CMF_LaneWidths.GTE12, CMF_LaneWidths.EQ11, 1.01},
-            {CMF_LaneWidths.GTE12, CMF_LaneWidths.EQ10, 1.01},
-            {CMF_LaneWidths.GTE12, CMF_LaneWidths.LTE9, 1.03},
-            {CMF_LaneWidths.EQ11, CMF_LaneWidths.GTE12, 0.99},
+            {CMF_LaneWidths.GTE12, CMF_LaneWidths.EQ11, 1.03},
+            {CMF_LaneWidths.GTE12, CMF_LaneWidths.EQ10, 1.15},
+            {CMF_LaneWidths.GTE12, CMF_LaneWidths.LTE9, 1.25},
+            {CMF_LaneWidths.EQ11, CMF_LaneWidths.GTE12, 0.97},
             {CMF_LaneWidths.EQ11, CMF_LaneWidths.EQ11, 1},
-            {CMF_LaneWidths.EQ11, CMF_LaneWidths.EQ10, 1.00},
-            {CMF_LaneWidths.EQ11, CMF_LaneWidths.LTE9, 1.02},
-            {CMF_LaneWidths.EQ10, CMF_LaneWidths.GTE12, 0.99},
-            {CMF_LaneWidths.EQ10, CMF_LaneWidths.EQ11, 1},
+            {CMF_LaneWidths.EQ11, CMF_LaneWidths.EQ10, 1.12},
+            {CMF_LaneWidths.EQ11, CMF_LaneWidths.LTE9, 1.21},
+            {CMF_LaneWidths.EQ10, CMF_LaneWidths.GTE12, 0.87},
+            {CMF_LaneWidths.EQ10, CMF_LaneWidths.EQ11, 0.90},
             {CMF_LaneWidths.EQ10, CMF_LaneWidths.EQ10, 1},
-            {CMF_LaneWidths.EQ10, CMF_LaneWidths.LTE9, 1.02},
-            {CMF_LaneWidths.LTE9, CMF_LaneWidths.GTE12, 0.97},
-            {CMF_LaneWidths.LTE9, CMF_LaneWidths.EQ11, 0.98},
-            {CMF_LaneWidths.LTE9, CMF_LaneWidths.EQ10, 0.98},
+            {CMF_LaneWidths.EQ10, CMF_LaneWidths.LTE9, 1.09},
+            {CMF_LaneWidths.LTE9, CMF_LaneWidths.GTE12, 0.80},
+            {CMF_LaneWidths.LTE9, CMF_LaneWidths.EQ11, 0.82},
+            {CMF_LaneWidths.LTE9, CMF_LaneWidths.EQ10, 0.92},
             {CMF_LaneWidths.LTE9, CMF_LaneWidths.LTE9, 1.0}
         };
 

@@ -1047,28 +1047,28 @@ namespace MelvoVan.Core.Ch10
                     switch (LW.ToString(CultureInfo.InvariantCulture))
                     {
                         case "9":
-                            interm = 1.03 + 1.38 * Math.Pow(10, -4) * (AADT - 400);
+                            interm = 1.05 + 2.81 * Math.Pow(10, -4) * (AADT - 400);
                             break;
                         case "9.5":
-                            var lower_9 = 1.03 + 1.38 * Math.Pow(10, -4) * (AADT - 400);
-                            var upper_10 = 1.01 + 8.75 * Math.Pow(10, -5) * (AADT - 400);
+                            var lower_9 = 1.05 + 2.81 * Math.Pow(10, -4) * (AADT - 400);
+                            var upper_10 = 1.02 + 1.75 * Math.Pow(10, -4) * (AADT - 400);
                             // A half-foot width takes a value between the formulas of the two
                             // whole-foot widths next to it, computed at the same AADT.
                             interm = LW.Interpolate(lower_9, upper_10);
                             break;
                         case "10":
-                            interm = 1.01 + 8.75 * Math.Pow(10, -5) * (AADT - 400);
+                            interm = 1.02 + 1.75 * Math.Pow(10, -4) * (AADT - 400);
                             break;
                         case "10.5":
-                            var lower_10 = 1.01 + 8.75 * Math.Pow(10, -5) * (AADT - 400);
-                            var upper_11 = 1.01 + 1.25 * Math.Pow(10, -5) * (AADT - 400);
+                            var lower_10 = 1.02 + 1.75 * Math.Pow(10, -4) * (AADT - 400);
+                            var upper_11 = 1.01 + 2.5 * Math.Pow(10, -5) * (AADT - 400);
                             interm = LW.Interpolate(lower_10, upper_11);
                             break;
                         case "11":
-                            interm = 1.01 + 1.25 * Math.Pow(10, -5) * (AADT - 400);
+                            interm = 1.01 + 2.5 * Math.Pow(10, -5) * (AADT - 400);
                             break;
                         case "11.5":
-                            var lower_11 = 1.01 + 1.25 * Math.Pow(10, -5) * (AADT - 400);
+                            var lower_11 = 1.01 + 2.5 * Math.Pow(10, -5) * (AADT - 400);
                             const double upper_12 = 1.00;
                             interm = LW.Interpolate(lower_11, upper_12);
                             break;
@@ -1079,9 +1079,9 @@ namespace MelvoVan.Core.Ch10
                 }
 
                 // The lane width factor only acts on the share pra of crashes, and the rest stay
-                // at 1. Example: AADT 1000 and LW 10 give interm 1.01 + 0.0000875 * 600 = 1.0625.
-                // With the default pra 0.574, that becomes 0.0625 * 0.574 + 1 = 1.0359, read as
-                // 1.04.
+                // at 1. Example: AADT 1000 and LW 10 give interm 1.02 + 0.000175 * 600 = 1.125.
+                // With the default pra 0.574, that becomes 0.125 * 0.574 + 1 = 1.0718, read as
+                // 1.07.
                 CMF1r = ((interm - 1)*pra) + 1;
             }
         }
@@ -1116,17 +1116,17 @@ namespace MelvoVan.Core.Ch10
                                 break;
                             case 1:
                                 var lower_0 = 1.10 + 2.50 * Math.Pow(10, -4) * (AADT - 400);
-                                var upper_2 = 1.07 + 1.43 * Math.Pow(10, -5) * (AADT - 400);
+                                var upper_2 = 1.07 + 1.43 * Math.Pow(10, -4) * (AADT - 400);
                                 // Odd shoulder widths take a value between the formulas of the
                                 // even widths on either side, computed at the same AADT. Widths 5
                                 // and 7 blend with the flat 1.00 of the 6-ft width.
                                 interm = NumberExtensions.Interpolate(SW, lower_0, upper_2);
                                 break;
                             case 2:
-                                interm = 1.07 + 1.43 * Math.Pow(10, -5) * (AADT - 400);
+                                interm = 1.07 + 1.43 * Math.Pow(10, -4) * (AADT - 400);
                                 break;
                             case 3:
-                                var lower_2 = 1.07 + 1.43 * Math.Pow(10, -5) * (AADT - 400);
+                                var lower_2 = 1.07 + 1.43 * Math.Pow(10, -4) * (AADT - 400);
                                 var upper_4 = 1.02 + 8.125 * Math.Pow(10, -5) * (AADT - 400);
                                 interm = NumberExtensions.Interpolate(SW, lower_2, upper_4);
                                 break;
@@ -1143,11 +1143,11 @@ namespace MelvoVan.Core.Ch10
                                 break;
                             case 7:
                                 const double lower_6 = 1.00;
-                                var upper_8 = 0.98 + 6.875 * Math.Pow(10, -5) * (AADT - 400);
+                                var upper_8 = 0.98 - 6.875 * Math.Pow(10, -5) * (AADT - 400);
                                 interm = NumberExtensions.Interpolate(SW, lower_6, upper_8);
                                 break;
                             case 8:
-                                interm = 0.98 + 6.875 * Math.Pow(10, -5) * (AADT - 400);
+                                interm = 0.98 - 6.875 * Math.Pow(10, -5) * (AADT - 400);
                                 break;
                         }
                     }

@@ -98,11 +98,10 @@ namespace MelvoVan.Core.Ch11
         public TupleList<int, int, double> CMFWRATable = new TupleList<int, int, double> { { 400, 0, 1.10 }, { 400, 2, 1.07 }, { 400, 4, 1.02 }, { 400, 6, 1.00 }, { 400, 8, 0.98 }, { 2000, 0, 1.50 }, { 2000, 2, 1.30 }, { 2000, 4, 1.15 }, { 2000, 6, 1.00 }, { 2000, 8, 0.87 } };
 
         /// <summary>
-        /// Shoulder-type factor keyed by (type, width). The widths present are 0 to 4, 6, 8 and 10,
-        /// with no 5 or 7 rows.
+        /// Shoulder-type factor keyed by (type, width), for widths 0 to 8 and 10.
         /// </summary>
         [XmlIgnore]
-        public TupleList<Ch11ShoulderTypes, int, double> CMFTRATable = new TupleList<Ch11ShoulderTypes, int, double> { { Ch11ShoulderTypes.Paved, 0, 1.00 }, { Ch11ShoulderTypes.Gravel, 0, 1.00 }, { Ch11ShoulderTypes.Composite, 0, 1.00 }, { Ch11ShoulderTypes.Turf, 0, 1.00 }, { Ch11ShoulderTypes.Paved, 1, 1.00 }, { Ch11ShoulderTypes.Gravel, 1, 1.00 }, { Ch11ShoulderTypes.Composite, 1, 1.01 }, { Ch11ShoulderTypes.Turf, 1, 1.01 }, { Ch11ShoulderTypes.Paved, 2, 1.00 }, { Ch11ShoulderTypes.Gravel, 2, 1.01 }, { Ch11ShoulderTypes.Composite, 2, 1.02 }, { Ch11ShoulderTypes.Turf, 2, 1.03 }, { Ch11ShoulderTypes.Paved, 3, 1.00 }, { Ch11ShoulderTypes.Gravel, 3, 1.01 }, { Ch11ShoulderTypes.Composite, 3, 1.02 }, { Ch11ShoulderTypes.Turf, 3, 1.04 }, { Ch11ShoulderTypes.Paved, 4, 1.00 }, { Ch11ShoulderTypes.Gravel, 4, 1.01 }, { Ch11ShoulderTypes.Composite, 4, 1.03 }, { Ch11ShoulderTypes.Turf, 4, 1.05 }, { Ch11ShoulderTypes.Paved, 6, 1.00 }, { Ch11ShoulderTypes.Gravel, 6, 1.02 }, { Ch11ShoulderTypes.Composite, 6, 1.04 }, { Ch11ShoulderTypes.Turf, 6, 1.08 }, { Ch11ShoulderTypes.Paved, 8, 1.00 }, { Ch11ShoulderTypes.Gravel, 8, 1.02 }, { Ch11ShoulderTypes.Composite, 8, 1.06 }, { Ch11ShoulderTypes.Turf, 8, 1.11 }, { Ch11ShoulderTypes.Paved, 10, 1.00 }, { Ch11ShoulderTypes.Gravel, 10, 1.03 }, { Ch11ShoulderTypes.Composite, 10, 1.07 }, { Ch11ShoulderTypes.Turf, 10, 1.14 } };
+        public TupleList<Ch11ShoulderTypes, int, double> CMFTRATable = new TupleList<Ch11ShoulderTypes, int, double> { { Ch11ShoulderTypes.Paved, 0, 1.00 }, { Ch11ShoulderTypes.Gravel, 0, 1.00 }, { Ch11ShoulderTypes.Composite, 0, 1.00 }, { Ch11ShoulderTypes.Turf, 0, 1.00 }, { Ch11ShoulderTypes.Paved, 1, 1.00 }, { Ch11ShoulderTypes.Gravel, 1, 1.00 }, { Ch11ShoulderTypes.Composite, 1, 1.01 }, { Ch11ShoulderTypes.Turf, 1, 1.01 }, { Ch11ShoulderTypes.Paved, 2, 1.00 }, { Ch11ShoulderTypes.Gravel, 2, 1.01 }, { Ch11ShoulderTypes.Composite, 2, 1.02 }, { Ch11ShoulderTypes.Turf, 2, 1.03 }, { Ch11ShoulderTypes.Paved, 3, 1.00 }, { Ch11ShoulderTypes.Gravel, 3, 1.01 }, { Ch11ShoulderTypes.Composite, 3, 1.02 }, { Ch11ShoulderTypes.Turf, 3, 1.04 }, { Ch11ShoulderTypes.Paved, 4, 1.00 }, { Ch11ShoulderTypes.Gravel, 4, 1.01 }, { Ch11ShoulderTypes.Composite, 4, 1.03 }, { Ch11ShoulderTypes.Turf, 4, 1.05 }, { Ch11ShoulderTypes.Paved, 5, 1.00 }, { Ch11ShoulderTypes.Gravel, 5, 1.02 }, { Ch11ShoulderTypes.Composite, 5, 1.04 }, { Ch11ShoulderTypes.Turf, 5, 1.07 }, { Ch11ShoulderTypes.Paved, 6, 1.00 }, { Ch11ShoulderTypes.Gravel, 6, 1.02 }, { Ch11ShoulderTypes.Composite, 6, 1.04 }, { Ch11ShoulderTypes.Turf, 6, 1.08 }, { Ch11ShoulderTypes.Paved, 7, 1.00 }, { Ch11ShoulderTypes.Gravel, 7, 1.02 }, { Ch11ShoulderTypes.Composite, 7, 1.05 }, { Ch11ShoulderTypes.Turf, 7, 1.10 }, { Ch11ShoulderTypes.Paved, 8, 1.00 }, { Ch11ShoulderTypes.Gravel, 8, 1.02 }, { Ch11ShoulderTypes.Composite, 8, 1.06 }, { Ch11ShoulderTypes.Turf, 8, 1.11 }, { Ch11ShoulderTypes.Paved, 10, 1.00 }, { Ch11ShoulderTypes.Gravel, 10, 1.03 }, { Ch11ShoulderTypes.Composite, 10, 1.07 }, { Ch11ShoulderTypes.Turf, 10, 1.14 } };
 
         /// <summary>
         /// Side-slope factor for undivided segments, keyed by the same strings as SideSlopesList.
@@ -165,10 +164,10 @@ namespace MelvoVan.Core.Ch11
         /// Defaults are 12-ft lanes, 8-ft paved shoulders, a 30-ft median and a 1:7 slope. These
         /// are the rows whose factor is 1.00 or close to it.
         /// </summary>
-        private double _LW = 12;
-        private int _SW = 8;
+        private double _LW;
+        private int _SW;
         private Ch11ShoulderTypes? _ST = Ch11ShoulderTypes.Paved;
-        private int _MW = 30;
+        private int _MW;
         private string _SideSlope = "1:7";
         private bool _LightingPresent;
         private bool _AutoSpeedEnf;
@@ -301,6 +300,9 @@ namespace MelvoVan.Core.Ch11
 
             this._AnalysisYear = DateTime.Today.Year;
             this._Cr = 1.0;
+            this._LW = 12;
+            this._SW = 8;
+            this._MW = 30;
         }
 
         /// <summary>
@@ -2189,7 +2191,7 @@ namespace MelvoVan.Core.Ch11
                     resultCMFWRA = 1;
                     break;
                 case 8:
-                    resultCMFWRA = 0.98 + 0.00006875 * (AADT - 400);
+                    resultCMFWRA = 0.98 - 0.00006875 * (AADT - 400);
                     break;
             }
             return resultCMFWRA;
