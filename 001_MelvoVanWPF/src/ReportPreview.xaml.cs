@@ -155,11 +155,11 @@ namespace MelvoVanWPF
                 }
 
                 // Build the type name for the report, set the type and setup the items source if it's a summary page
-                int report = (pvm.SelectedSite is AnalysisSummary) ? 1 : i + 1;
+                int report = (pvm.SelectedSite is AnalysisSummary || pvm.SelectedSite is SiteSummary) ? 1 : i + 1;
                 // The report control is resolved by name, for example "Rpt" + type name + page
                 // number in the MelvoVan assembly. Type.GetType returns null if no such control
-                // exists, and then CreateInstance throws. An analysis summary always reuses its
-                // page-1 control.
+                // exists, and then CreateInstance throws. A summary always reuses its page-1
+                // control.
                 var siteReport = (FrameworkElement)Activator.CreateInstance(Type.GetType("MelvoVanWPF.Reports.Rpt" + (pvm.SelectedSite.GetType().Name) + report.ToString() + ", MelvoVan"));
                 siteReport.DataContext = pvm.SelectedSite;
 
@@ -289,7 +289,7 @@ namespace MelvoVanWPF
                     }
 
                     // Build the type name for the report, set the type and setup the items source if it's a summary page
-                    int report = (siteTab is AnalysisSummary) ? 1 : i + 1;
+                    int report = (siteTab is AnalysisSummary || siteTab is SiteSummary) ? 1 : i + 1;
                     // The site report control is chosen by the tab's runtime type name plus its
                     // page number, so each site type with N pages needs controls numbered 1
                     // through N.

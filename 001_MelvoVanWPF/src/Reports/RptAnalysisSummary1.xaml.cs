@@ -2,6 +2,7 @@ using MelvoVan.Core;
 using System.ComponentModel;
 using System.Windows;
 using System.Windows.Controls;
+using System.Windows.Data;
 
 namespace MelvoVanWPF.Reports
 {
@@ -20,6 +21,17 @@ namespace MelvoVanWPF.Reports
                 this.Width = double.NaN;
                 this.Height = double.NaN;
             }
+
+            InitializeDataBindings();
+        }
+
+        private void InitializeDataBindings()
+        {
+            // The observed total and its caption show only where the summary asks for it.
+            var visibility = new Binding("DisplayObservedTotal") { Converter = new BooleanToVisibilityConverter() };
+            label1.SetBinding(VisibilityProperty, visibility);
+            txtObservedTotal.SetBinding(VisibilityProperty, visibility);
+            txtObservedTotal.BindTextBlock("Observed_Total");
         }
     }
 }
