@@ -61,6 +61,9 @@ namespace MelvoVanWPF.Reports
             this.txtNRTLanes.BindTextBlock("NRTLanes");
             this.chkLightingPresent.BindTextBlockBool("LightingPresent");
             this.txtCi.BindTextBlock("Ci", "0.00");
+            this.txtOCFI.BindTextBlock("Observed_FI");
+            this.txtOCPDO.BindTextBlock("Observed_PDO");
+            this.txtOCTotal.BindTextBlock("Observed_Total");
 
             // Expected frequencies use the NonNeg variant, unlike the predicted values below.
             this.lblNexprs_FI.BindTextBlockNonNeg("NexpectedPerYr_FI", "0.0");
