@@ -39,9 +39,10 @@ namespace MelvoVanWPF
         {
             get
             {
-                // Returns null when there are no tabs or SelectedIndex is past the end; callers
-                // that read .Analysis on the result assume a tab exists.
-                if (this.AnalysesTabs.Count > 0 && this.SelectedIndex < this.AnalysesTabs.Count)
+                // Returns null when there are no tabs or SelectedIndex is out of range (the bound
+                // tab control writes -1 while it removes the selected tab); callers that read
+                // .Analysis on the result assume a tab exists.
+                if (this.AnalysesTabs.Count > 0 && this.SelectedIndex >= 0 && this.SelectedIndex < this.AnalysesTabs.Count)
                     return this.AnalysesTabs[this.SelectedIndex];
                 else
                     return null;
@@ -365,12 +366,16 @@ namespace MelvoVanWPF
 
         /// <summary>
         /// Runs on a thread-pool thread (System.Timers.Timer), not the UI thread. SaveAll sets
-        /// Mouse.OverrideCursor and reads the tab collection, which belong to the UI thread.
+        /// Mouse.OverrideCursor and reads the tab collection, which belong to the UI thread, so
+        /// the save is run there through the dispatcher.
         /// </summary>
         private void AutoSaveTimer_Elapsed(object sender, ElapsedEventArgs e)
         {
-            if (CanSaveAll())
-                SaveAll();
+            Application.Current.Dispatcher.Invoke(new Action(() =>
+            {
+                if (CanSaveAll())
+                    SaveAll();
+            }));
         }
 
         private Timer _AutoSaveTimer;
@@ -676,6 +681,7 @@ namespace MelvoVanWPF
                     project.Analyses.RemoveByID(SelectedAnalysis.Analysis.ID);
 
                 project.Analyses.Add(SelectedAnalysis.Analysis);
+                SelectedAnalysis.Analysis.FromStore = true;
                 Serializer.Serialize(fileOut, project);
                 SelectedAnalysis.IsDirty = false;
             }
@@ -714,6 +720,7 @@ namespace MelvoVanWPF
                         project.Analyses.RemoveByID(analysis.Analysis.ID);
 
                     project.Analyses.Add(analysis.Analysis);
+                    analysis.Analysis.FromStore = true;
                     analysis.IsDirty = false;
                 }
                 Serializer.Serialize(fileOut, project);
@@ -727,7 +734,7 @@ namespace MelvoVanWPF
                 return true;
 
             // With a parameter (a delete request from the tree view) deletion is always allowed.
-            // Without one, only an analysis loaded from the project file (FromStore) can be
+            // Without one, only an analysis in the project file (FromStore) can be
             // deleted through the selected tab.
             return IsProjectEnabled && AnalysesTabs.Count > 1 && !(SelectedAnalysis.Analysis is StartPageModel) && SelectedAnalysis.Analysis.FromStore;
         }
@@ -766,10 +773,12 @@ namespace MelvoVanWPF
                 // Detaches the dirty-tracking handlers before the tab is dropped, so edits made
                 // afterwards no longer mark a closed tab as dirty.
                 SelectedAnalysis.SetAllIsDirtyHandlers(false);
+                // Read before the removal: the bound tab control moves SelectedIndex while it removes.
+                int index = this.SelectedIndex;
                 AnalysesTabs.RemoveAt(SelectedIndex);
                 // After removal the tab to the left is selected; index 0 (the start page) is the
                 // lower bound.
-                this.SelectedIndex = this.SelectedIndex - 1 >= 0 ? this.SelectedIndex - 1 : 0;
+                this.SelectedIndex = index - 1 >= 0 ? index - 1 : 0;
                 OnPropertyChanged("SelectedIndex");
             }
 
@@ -828,7 +837,8 @@ namespace MelvoVanWPF
             analysis.FromStore = true;
             // A freshly loaded analysis starts clean, so it does not trigger a save prompt until
             // it is edited.
-            var pvm2 = new PagesViewModel(analysis) { IsDirty = false };
+            // A CMF analysis also gets the project's analyses, for the wizard's Part C chooser.
+            var pvm2 = new PagesViewModel(analysis, analysis is CMFAnalysis ? Project.Analyses : null) { IsDirty = false };
             this.AnalysesTabs.Add(pvm2);
             this.SelectedIndex = this.AnalysesTabs.Count - 1;
             OnPropertyChanged("SelectedIndex");
@@ -863,14 +873,15 @@ namespace MelvoVanWPF
 
                 SelectedAnalysis.SetAllIsDirtyHandlers(false);
             }
-            // An analysis that was never loaded from the file is also removed from the tree view
-            // when its tab closes. Analyses loaded from the file stay listed because they are
+            // An analysis that was never loaded from or saved to the file is also removed from the
+            // tree view when its tab closes. Analyses in the file stay listed because they are
             // still in the project file.
             if(!SelectedAnalysis.Analysis.FromStore)
                 ProjectTreeviewModel[0].RemoveAnalysisName(SelectedAnalysis.Analysis);
 
+            int index = this.SelectedIndex;
             AnalysesTabs.RemoveAt(SelectedIndex);
-            this.SelectedIndex = this.SelectedIndex - 1 >= 0 ? this.SelectedIndex - 1 : 0;
+            this.SelectedIndex = index - 1 >= 0 ? index - 1 : 0;
             OnPropertyChanged("SelectedIndex");
         }
         #endregion
@@ -970,7 +981,7 @@ namespace MelvoVanWPF
 
         private void ActivateMelvoVan(object parameter)
         {
-            MessageBox.Show("Here");
+            ShowTrialWindow(false);
         }
 
         
@@ -1004,7 +1015,10 @@ namespace MelvoVanWPF
 
         public int TrialDays { get; set; }
 
-        private void ShowTrialWindow()
+        /// <summary>
+        /// exitIfExpired is false for Help > Activate, which only offers activation.
+        /// </summary>
+        private void ShowTrialWindow(bool exitIfExpired = true)
         {
             // Remaining days = 20 − GetTrialDays() + 1. For example, with GetTrialDays() returning
             // 5, 16 days are shown. The same value is passed to the window.
@@ -1014,7 +1028,7 @@ namespace MelvoVanWPF
             activationTrialWindow.ShowDialog();
             // The trial window is modal; after it closes, the application exits only if the trial
             // has expired and the product is still not activated.
-            if (Management.IsExpired() && !Management.IsActivated())
+            if (exitIfExpired && Management.IsExpired() && !Management.IsActivated())
                 Exit();
         }
         #endregion

@@ -96,6 +96,7 @@ namespace MelvoVanWPF
                 byte[] data = Encoding.ASCII.GetBytes(values);
 
                 // put our data in our file and encode with Base64.
+                Directory.CreateDirectory(Path.GetDirectoryName(strPath));
                 File.WriteAllText(strPath, Convert.ToBase64String(data, Base64FormattingOptions.InsertLineBreaks));
 
                 return true;

@@ -96,15 +96,15 @@ namespace MelvoVanWPF
 
 
         /// <summary>
-        /// Null when there are no tabs or the index is past the end. An index of -1 is not caught
-        /// here, so the constructor sets SelectedIndex to 0 before anything reads this.
+        /// Null when there are no tabs or the index is out of range, e.g. the -1 that the bound
+        /// tab control writes while it removes the selected tab.
         /// </summary>
         public SiteBase SelectedSite
         {
             get
             {
                 if (this.SiteTabs.Count > 0 &&
-                    this.SelectedIndex < this.SiteTabs.Count)
+                    this.SelectedIndex >= 0 && this.SelectedIndex < this.SiteTabs.Count)
                     return this.SiteTabs[this.SelectedIndex];
                 else
                     return null;
