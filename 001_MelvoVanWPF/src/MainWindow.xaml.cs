@@ -40,6 +40,17 @@ namespace MelvoVanWPF
             this.miViewProjectExplorer.IsChecked = true;
         }
 
+        /// <summary>
+        /// View > Project Explorer shows or hides the tree; its column and splitter close with it,
+        /// so the tabs take the width.
+        /// </summary>
+        private void miViewProjectExplorer_Changed(object sender, RoutedEventArgs e)
+        {
+            bool show = this.miViewProjectExplorer.IsChecked;
+            this.tvProjectExplorer.Visibility = this.gridSplitter1.Visibility = show ? Visibility.Visible : Visibility.Collapsed;
+            this.colProjectExplorer.Width = show ? new GridLength(250) : GridLength.Auto;
+        }
+
         private void Control_GotMouseCapture(object sender, MouseEventArgs e)
         {
 
