@@ -101,7 +101,7 @@ namespace MelvoVanWPF.UserControls
         /// <summary>
         /// Every binding below uses a property-name string resolved against the DataContext at
         /// runtime. A renamed or misspelled property does not fail to compile or throw; WPF just
-        /// leaves that field showing no value. Several properties (L, Cr, CMFComb, Npedr, Nbiker,
+        /// leaves that field showing no value. Several properties (L, Cr, CMFcomb, Npedr, Nbiker,
         /// Nbr and some subtotals) feed more than one label because the same value appears in
         /// several result panels; changing the property's name means updating every copy.
         /// </summary>
@@ -251,10 +251,10 @@ namespace MelvoVanWPF.UserControls
             lblCMF2r.BindTextBlock("CMF2r", "0.00");
             lblCMF1r.BindTextBlock("CMF1r", "0.00");
             lblMVCND_Nbrmv_PDO.BindTextBlock("MVCND_Nbrmv_PDO", "0.000");
-            // Cr and CMFComb are repeated on every FI, PDO and Total calibration row; each label
+            // Cr and CMFcomb are repeated on every FI, PDO and Total calibration row; each label
             // number is a separate copy of the same value.
             lblCr3.BindTextBlock("Cr", "0.00");
-            lblCMFComb3.BindTextBlock("CMFComb", "0.00");
+            lblCMFComb3.BindTextBlock("CMFcomb", "0.00");
             lblMVCND_AdjNbrmv_PDO.BindTextBlock("MVCND_AdjNbrmv_PDO", "0.000");
             lblMVCND_TotalCrashes_PDO.BindTextBlock("MVCND_TotalCrashes_PDO", "0.000");
             lblMVCND_IniNbrmv_PDO.BindTextBlock("MVCND_IniNbrmv_PDO", "0.000");
@@ -262,7 +262,7 @@ namespace MelvoVanWPF.UserControls
 
             lblMVCND_Nbrmv_FI.BindTextBlock("MVCND_Nbrmv_FI", "0.000");
             lblCr2.BindTextBlock("Cr", "0.00");
-            lblCMFComb2.BindTextBlock("CMFComb", "0.00");
+            lblCMFComb2.BindTextBlock("CMFcomb", "0.00");
             lblMVCND_AdjNbrmv_FI.BindTextBlock("MVCND_AdjNbrmv_FI", "0.000");
             lblMVCND_TotalCrashes_FI.BindTextBlock("MVCND_TotalCrashes_FI", "0.000");
             lblMVCND_IniNbrmv_FI.BindTextBlock("MVCND_IniNbrmv_FI", "0.000");
@@ -270,7 +270,7 @@ namespace MelvoVanWPF.UserControls
 
             lblMVCND_Nbrmv_Total.BindTextBlock("MVCND_Nbrmv_Total", "0.000");
             lblCr1.BindTextBlock("Cr", "0.00");
-            lblCMFComb1.BindTextBlock("CMFComb", "0.00");
+            lblCMFComb1.BindTextBlock("CMFcomb", "0.00");
             lblMVCND_AdjNbrmv_Total.BindTextBlock("MVCND_AdjNbrmv_Total", "0.000");
             lblMVCND_TotalCrashes_Total.BindTextBlock("MVCND_TotalCrashes_Total", "0.000");
             lblMVCND_IniNbrmv_Total.BindTextBlock("MVCND_IniNbrmv_Total", "0.000");
@@ -326,7 +326,7 @@ namespace MelvoVanWPF.UserControls
 
             lblSVC_Nbrsv_PDO.BindTextBlock("SVC_Nbrsv_PDO", "0.000");
             lblCr6.BindTextBlock("Cr", "0.00");
-            lblCMFComb6.BindTextBlock("CMFComb", "0.00");
+            lblCMFComb6.BindTextBlock("CMFcomb", "0.00");
             lblSVC_AdjNbrsv_PDO.BindTextBlock("SVC_AdjNbrsv_PDO", "0.000");
             lblSVC_TotalCrashes_PDO.BindTextBlock("SVC_TotalCrashes_PDO", "0.000");
             lblSVC_IniNbrsv_PDO.BindTextBlock("SVC_IniNbrsv_PDO", "0.000");
@@ -334,7 +334,7 @@ namespace MelvoVanWPF.UserControls
 
             lblSVC_Nbrsv_FI.BindTextBlock("SVC_Nbrsv_FI", "0.000");
             lblCr5.BindTextBlock("Cr", "0.00");
-            lblCMFComb5.BindTextBlock("CMFComb", "0.00");
+            lblCMFComb5.BindTextBlock("CMFcomb", "0.00");
             lblSVC_AdjNbrsv_FI.BindTextBlock("SVC_AdjNbrsv_FI", "0.000");
             lblSVC_TotalCrashes_FI.BindTextBlock("SVC_TotalCrashes_FI", "0.000");
             lblSVC_IniNbrsv_FI.BindTextBlock("SVC_IniNbrsv_FI", "0.000");
@@ -342,7 +342,7 @@ namespace MelvoVanWPF.UserControls
 
             lblSVC_Nbrsv_Total.BindTextBlock("SVC_Nbrsv_Total", "0.000");
             lblCr4.BindTextBlock("Cr", "0.00");
-            lblCMFComb4.BindTextBlock("CMFComb", "0.00");
+            lblCMFComb4.BindTextBlock("CMFcomb", "0.00");
             lblSVC_AdjNbrsv_Total.BindTextBlock("SVC_AdjNbrsv_Total", "0.000");
             lblSVC_TotalCrashes_Total.BindTextBlock("SVC_TotalCrashes_Total", "0.000");
             lblSVC_IniNbrsv_Total.BindTextBlock("SVC_IniNbrsv_Total", "0.000");
@@ -418,17 +418,17 @@ namespace MelvoVanWPF.UserControls
             lblMVCD_Nbrdwy_IniTotal.BindTextBlock("MVCD_Nbrdwy_IniTotal", "0.000");
             lblMVCD_Nbrdwy_PDO.BindTextBlock("MVCD_Nbrdwy_PDO", "0.000");
             lblCr9.BindTextBlock("Cr", "0.00");
-            lblCMFComb9.BindTextBlock("CMFComb", "0.00");
+            lblCMFComb9.BindTextBlock("CMFcomb", "0.00");
             lblMVCD_AdjNbrdwy_PDO.BindTextBlock("MVCD_AdjNbrdwy_PDO", "0.000");
             lblMVCD_TotalCrashes_PDO.BindTextBlock("MVCD_TotalCrashes_PDO", "0.000");
             lblMVCD_Nbrdwy_FI.BindTextBlock("MVCD_Nbrdwy_FI", "0.000");
             lblCr8.BindTextBlock("Cr", "0.00");
-            lblCMFComb8.BindTextBlock("CMFComb", "0.00");
+            lblCMFComb8.BindTextBlock("CMFcomb", "0.00");
             lblMVCD_AdjNbrdwy_FI.BindTextBlock("MVCD_AdjNbrdwy_FI", "0.000");
             lblMVCD_TotalCrashes_FI.BindTextBlock("MVCD_TotalCrashes_FI", "0.000");
             lblMVCD_Nbrdwy_Total.BindTextBlock("MVCD_Nbrdwy_Total", "0.000");
             lblCr7.BindTextBlock("Cr", "0.00");
-            lblCMFComb7.BindTextBlock("CMFComb", "0.00");
+            lblCMFComb7.BindTextBlock("CMFcomb", "0.00");
             lblMVCD_AdjNbrdwy_Total.BindTextBlock("MVCD_AdjNbrdwy_Total", "0.000");
             lblMVCD_TotalCrashes_Total.BindTextBlock("MVCD_TotalCrashes_Total", "0.000");
             lblMVCD_Nbrdwy_IniTotal1.BindTextBlock("MVCD_Nbrdwy_IniTotal", "0.000");
