@@ -1,4 +1,6 @@
+using System.Windows;
 using System.Windows.Controls;
+using System.Windows.Data;
 
 namespace MelvoVanWPF.UserControls
 {
@@ -11,6 +13,14 @@ namespace MelvoVanWPF.UserControls
         {
             // Builds parentSP and txtObservedTotal; they are unusable before this runs.
             InitializeComponent();
+
+            // DataContext is a SiteSummary or an AnalysisSummary; only the latter has
+            // Observed_Total, and only it can show the box (DisplayObservedTotal).
+            lblSiteTitle.BindTextBlockNoConv("SiteTitle");
+            txtObservedTotal.BindTextBox("Observed_Total");
+            spObservedTotal.SetBinding(VisibilityProperty,
+                new Binding("DisplayObservedTotal") { Converter = new BooleanToVisibilityConverter() });
+            icSummaryResults.SetBinding(ItemsControl.ItemsSourceProperty, new Binding("SummaryResults"));
         }
     }
 }
