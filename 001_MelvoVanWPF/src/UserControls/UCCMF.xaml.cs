@@ -9,6 +9,7 @@ using MelvoVan.Core.CMFs;
 using MelvoVan.Core.Utils;
 using System.ComponentModel;
 using System.Security.Principal;
+using System.Windows.Data;
 
 namespace MelvoVanWPF.UserControls
 {
@@ -41,6 +42,41 @@ namespace MelvoVanWPF.UserControls
         }
 
         #endregion Ctor.
+
+        /// <summary>
+        /// Descriptions of CMF_FacilityType, for the facility boxes of the CMF templates (UCCMF.xaml).
+        /// </summary>
+        public static System.Collections.IDictionary FacilityTypes
+        {
+            get { return CommonBase.GetBindingDictionary<CMF_FacilityType>(); }
+        }
+
+        /// <summary>
+        /// Name pattern ({0} = 1..3), property of CMFn, and the severity whose IsCMF…Visible shows it.
+        /// </summary>
+        private static readonly string[][] CMFBoxes =
+        {
+            new[] { "txtCMF{0}", "CMF_Total", "" }, new[] { "txtCMFFI{0}", "CMF_FI", "FI" },
+            new[] { "txtCMFSP{0}", "CMF_SP", "SP" }, new[] { "txtCMFPDO{0}", "CMF_PDO", "PDO" },
+            new[] { "txtSError{0}", "StandardError_Total", "" }, new[] { "txtSErrorFI{0}", "StandardError_FI", "FI" },
+            new[] { "txtSErrorSP{0}", "StandardError_SP", "SP" }, new[] { "txtSErrorPDO{0}", "StandardError_PDO", "PDO" }
+        };
+
+        private static readonly string[][] CMFLabels =
+        {
+            new[] { "lblCMF{0}LB", "CMFLB", "" }, new[] { "lblCMF{0}UB", "CMFUB", "" },
+            new[] { "lblCMF{0}FILB", "CMF_FILB", "FI" }, new[] { "lblCMF{0}FIUB", "CMF_FIUB", "FI" },
+            new[] { "lblCMF{0}SPLB", "CMF_SPLB", "SP" }, new[] { "lblCMF{0}SPUB", "CMF_SPUB", "SP" },
+            new[] { "lblCMF{0}PDOLB", "CMF_PDOLB", "PDO" }, new[] { "lblCMF{0}PDOUB", "CMF_PDOUB", "PDO" },
+            new[] { "lblCMF{0}_TotalLB", "TotalCrashesLB", "" }, new[] { "lblCMF{0}_TotalUB", "TotalCrashesUB", "" },
+            new[] { "lblCMF{0}_Total", "TotalCrashes", "" },
+            new[] { "lblCMF{0}_FILB", "FICrashesLB", "FI" }, new[] { "lblCMF{0}_FIUB", "FICrashesUB", "FI" },
+            new[] { "lblCMF{0}_FI", "FICrashes", "FI" },
+            new[] { "lblCMF{0}_SPLB", "SPCrashesLB", "SP" }, new[] { "lblCMF{0}_SPUB", "SPCrashesUB", "SP" },
+            new[] { "lblCMF{0}_SP", "SPCrashes", "SP" },
+            new[] { "lblCMF{0}_PDOLB", "PDOCrashesLB", "PDO" }, new[] { "lblCMF{0}_PDOUB", "PDOCrashesUB", "PDO" },
+            new[] { "lblCMF{0}_PDO", "PDOCrashes", "PDO" }
+        };
 
         #region Event Handlers
 
@@ -90,6 +126,10 @@ namespace MelvoVanWPF.UserControls
                 .Select(c => c.ToString()).ToDictionary(s => s, s => s);
             this.cboAnalysisYear.ItemsSource = analysisYears;
             this.cboAnalysisYear.SelectedItem = DateTime.Today.Year.ToString();
+            // The countermeasures the site offers: key = CMF_Types, value = its description.
+            this.cboCMF1.SetBinding(ItemsControl.ItemsSourceProperty, new Binding("CMFTypes"));
+            this.cboCMF2.SetBinding(ItemsControl.ItemsSourceProperty, new Binding("CMFTypes"));
+            this.cboCMF3.SetBinding(ItemsControl.ItemsSourceProperty, new Binding("CMFTypes"));
         }
 
         private void InitializeDataBindings()
@@ -102,6 +142,58 @@ namespace MelvoVanWPF.UserControls
             this.cboCMF1.DropDownClosed += new EventHandler(cboCMF_DropDownClosed);
             this.cboCMF2.DropDownClosed += new EventHandler(cboCMF_DropDownClosed);
             this.cboCMF3.DropDownClosed += new EventHandler(cboCMF_DropDownClosed);
+
+            this.txtSiteName.BindTextBoxNoConv("SegmentName");
+            this.txtOCFI.BindTextBox("Observed_FI", "0.00");
+            this.txtOCPDO.BindTextBox("Observed_PDO", "0.00");
+            this.txtOCTotal.BindTextBox("Observed_Total", "0.00");
+            this.lblCombinedCMF.BindTextBlock("CombinedTotalCrashes", "0.00");
+
+            // A null CMFn breaks the path, so WPF uses the fallback without calling the converters.
+            var visible = new BooleanToVisibilityConverter();
+            var inverse = new Common.InverseBoolConverter();
+            for (int n = 1; n <= 3; n++)
+            {
+                string cmf = "CMF" + n + ".";
+                string overrideCMF = "OverrideCMF" + n;
+                ((CheckBox)this.FindName("chkOverride" + n)).BindCheckBox(overrideCMF);
+                // The countermeasure's inputs come from the DataTemplate of its CMF_* type (UCCMF.xaml).
+                ((Label)this.FindName("lblCMF" + n + "Content")).SetBinding(ContentControl.ContentProperty, new Binding("CMF" + n));
+
+                foreach (string[] box in CMFBoxes)
+                {
+                    var txt = (TextBox)this.FindName(string.Format(box[0], n));
+                    txt.BindTextBox(cmf + box[1], "0.000");
+                    // The CMF and its standard error are the user's only while overridden (always for Custom).
+                    txt.SetBinding(TextBox.IsReadOnlyProperty,
+                        new Binding(overrideCMF) { Converter = inverse, FallbackValue = true });
+                    BindSeverityVisibility(txt, cmf, box[2], visible);
+                }
+
+                foreach (string[] label in CMFLabels)
+                {
+                    // Row 1 names its SP and PDO lower bounds lblCMFSP1LB and lblCMFPDO1LB.
+                    string name = string.Format(label[0], n);
+                    var lbl = (TextBlock)(this.FindName(name) ?? this.FindName(name.Replace("CMF1SP", "CMFSP1").Replace("CMF1PDO", "CMFPDO1")));
+                    lbl.BindTextBlock(cmf + label[1], label[1].Contains("Crashes") ? "0.00" : "0.000");
+                    BindSeverityVisibility(lbl, cmf, label[2], visible);
+                }
+            }
+        }
+
+        /// <summary>
+        /// FI, SP and PDO values show only when CMFn says they apply (IsCMFFIVisible…); a null CMFn hides them.
+        /// </summary>
+        private static void BindSeverityVisibility(FrameworkElement element, string cmf, string severity, IValueConverter visible)
+        {
+            if (severity.Length > 0)
+            {
+                element.SetBinding(VisibilityProperty, new Binding(cmf + "IsCMF" + severity + "Visible")
+                {
+                    Converter = visible,
+                    FallbackValue = Visibility.Collapsed
+                });
+            }
         }
 
         private void cboCMF_DropDownClosed(object sender, EventArgs e)
