@@ -23,6 +23,7 @@ namespace MelvoVan.Core {
   [XmlInclude( typeof( Ch12Analysis ) )]
 
   [ProtoInclude( 24, typeof( CMFAnalysis ) )]
+  [XmlInclude( typeof( CMFAnalysis ) )]
   [ProtoContract( UseProtoMembersOnly = true )]
   [XmlRoot( "Analysis" )]
   public abstract class AnalysisBase : CommonBase {

@@ -15,6 +15,7 @@ namespace MelvoVan.Core
     [XmlInclude(typeof(Ch10.Ch10Segment)), XmlInclude(typeof(Ch10.Ch10Intersection))]
     [XmlInclude(typeof(Ch11.Ch11Segment)), XmlInclude(typeof(Ch11.Ch11Intersection))]
     [XmlInclude(typeof(Ch12.Ch12Segment)), XmlInclude(typeof(Ch12.Ch12Intersection))]
+    [XmlInclude(typeof(CMFs.CMFSite))]
     [ProtoInclude(20, typeof(Ch10.Ch10Intersection))]
     [ProtoInclude(21, typeof(Ch10.Ch10Segment))]
     [ProtoInclude(22, typeof(Ch11.Ch11Intersection))]

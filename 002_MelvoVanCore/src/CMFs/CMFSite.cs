@@ -3,6 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
+using System.Xml.Serialization;
 using ProtoBuf;
 namespace MelvoVan.Core.CMFs
 {
@@ -164,6 +165,7 @@ namespace MelvoVan.Core.CMFs
             }
         }
 
+        [XmlIgnore]
         public IDictionary CMFTypes
         {
             get
@@ -617,8 +619,11 @@ namespace MelvoVan.Core.CMFs
         [ProtoMember(12, IsRequired = true)]
         public bool UsePartC { get; set; }
 
+        [XmlIgnore]
         public bool IsOverrideCMF1Enabled { get; private set; }
+        [XmlIgnore]
         public bool IsOverrideCMF2Enabled { get; private set; }
+        [XmlIgnore]
         public bool IsOverrideCMF3Enabled { get; private set; }
 
         [ProtoMember(13, IsRequired = true)]

@@ -23,6 +23,9 @@ namespace MelvoVan.Core.CMFs
     [ProtoInclude(58, typeof(CMF_StopToSignal))]
     [ProtoInclude(59, typeof(CMF_Superelevation))]
     [ProtoInclude(60, typeof(CMF_VerticalGrade))]
+    [XmlInclude(typeof(CMF_CenterlineRumbleStrips)), XmlInclude(typeof(CMF_HorizontalCurve)), XmlInclude(typeof(CMF_IntersectionSkew)), XmlInclude(typeof(CMF_LaneWidth))]
+    [XmlInclude(typeof(CMF_Lighting)), XmlInclude(typeof(CMF_PavedShoulder)), XmlInclude(typeof(CMF_RoadsideHazardRating)), XmlInclude(typeof(CMF_ShoulderRumbleStrips))]
+    [XmlInclude(typeof(CMF_StopToSignal)), XmlInclude(typeof(CMF_Superelevation)), XmlInclude(typeof(CMF_VerticalGrade))]
     public class CMFSiteBase : CommonBase
     {
         /// <summary>

@@ -285,6 +285,7 @@ namespace MelvoVan.Core.CMFs
         /// <summary>
         /// Rebuilt on every read so it reflects the current facility type.
         /// </summary>
+        [System.Xml.Serialization.XmlIgnore]
         public System.Collections.IDictionary CrashTypeList
         {
             get

@@ -680,6 +680,7 @@ namespace MelvoVan.Core.Ch11
         /// when OverrideLocals is set and one is stored; otherwise it uses the default for the
         /// type, 0.5 for 4D or 0.27 for 4U. With no type set it returns -666.
         /// </summary>
+        [ProtoMember(17, IsRequired = true)]
         [XmlIgnore]
         public double pra
         {
@@ -695,7 +696,7 @@ namespace MelvoVan.Core.Ch11
                 if (_pra != value)
                 {
                     _pra = value;
-                    OnPropertyChanged("pra");
+                    OnPropertyChanged("pra", true);
                 }
             }
         }
@@ -704,6 +705,7 @@ namespace MelvoVan.Core.Ch11
         /// Proportion used in the lighting factor. The lookup order is the override first, then the
         /// type default, then -666.
         /// </summary>
+        [ProtoMember(18, IsRequired = true)]
         [XmlIgnore]
         public double pinr
         {
@@ -719,11 +721,12 @@ namespace MelvoVan.Core.Ch11
                 if (_pinr != value)
                 {
                     _pinr = value;
-                    OnPropertyChanged("pinr");
+                    OnPropertyChanged("pinr", true);
                 }
             }
         }
 
+        [ProtoMember(19, IsRequired = true)]
         [XmlIgnore]
         public double ppnr
         {
@@ -739,11 +742,12 @@ namespace MelvoVan.Core.Ch11
                 if (_ppnr != value)
                 {
                     _ppnr = value;
-                    OnPropertyChanged("ppnr");
+                    OnPropertyChanged("ppnr", true);
                 }
             }
         }
 
+        [ProtoMember(20, IsRequired = true)]
         [XmlIgnore]
         public double pnr
         {
@@ -761,7 +765,7 @@ namespace MelvoVan.Core.Ch11
                 if (_pnr != value)
                 {
                     _pnr = value;
-                    OnPropertyChanged("pnr");
+                    OnPropertyChanged("pnr", true);
                 }
             }
         }

@@ -749,6 +749,7 @@ namespace MelvoVan.Core.Ch12
             }
         }
         private double _pramvFI;
+        [ProtoMember(29, IsRequired = true)]
         [XmlIgnore]
         public double pramvFI
         {
@@ -774,6 +775,7 @@ namespace MelvoVan.Core.Ch12
             }
         }
         private double _pramvPDO;
+        [ProtoMember(30, IsRequired = true)]
         [XmlIgnore]
         public double pramvPDO
         {
@@ -799,6 +801,7 @@ namespace MelvoVan.Core.Ch12
             }
         }
         private double _premvFI;
+        [ProtoMember(31, IsRequired = true)]
         [XmlIgnore]
         public double premvFI
         {
@@ -825,6 +828,7 @@ namespace MelvoVan.Core.Ch12
         }
 
         private double _premvPDO;
+        [ProtoMember(32, IsRequired = true)]
         [XmlIgnore]
         public double premvPDO
         {
