@@ -238,8 +238,23 @@ namespace MelvoVan.Core.CMFs
 
         public long TempAADT { get; set; }
 
+        /// <summary>
+        /// CombinedTotalCrashes is the product of each present factor's CMF_Total, with an absent
+        /// factor or a factor without a value counting as 1, times Observed_Total. For example,
+        /// factors 0.9 and 0.8 with no third and 10 observed crashes give 0.9 * 0.8 * 1 * 10 = 7.2.
+        /// When no factor has a value or the observed total is missing, the result is the -666
+        /// sentinel.
+        /// </summary>
         public override void Calc()
         {
+            CombinedTotalCrashes = ((CMF1 != null && CMF1.CMF_Total.HasValue()) || (CMF2 != null && CMF2.CMF_Total.HasValue()) || (CMF3 != null && CMF3.CMF_Total.HasValue()))
+                && Observed_Total.HasValue()
+                ? (CMF1 != null ? CMF1.CMF_Total.GetValueOrOne() : 1d)
+                    * (CMF2 != null ? CMF2.CMF_Total.GetValueOrOne() : 1d)
+                    * (CMF3 != null ? CMF3.CMF_Total.GetValueOrOne() : 1d)
+                    * Observed_Total
+                : -666d;
+            OnPropertyChanged("CombinedTotalCrashes");
         }
 
         /// <summary>
@@ -529,24 +544,10 @@ namespace MelvoVan.Core.CMFs
                 OnPropertyChanged("IsDirty", true);
             }
 
-            // Only a change to a factor's TotalCrashes triggers a recompute of the combined
-            // estimate. A change to Observed_Total alone does not refresh CombinedTotalCrashes
-            // until a factor raises TotalCrashes.
+            // A change to a factor's TotalCrashes recomputes the combined estimate.
             if (e.PropertyName.Equals("TotalCrashes"))
             {
-                // CombinedTotalCrashes is the product of each present factor's CMF_Total, with an
-                // absent factor or a factor without a value counting as 1, times Observed_Total.
-                // For example, factors 0.9 and 0.8 with no third and 10 observed crashes give 0.9
-                // * 0.8 * 1 * 10 = 7.2. When no factor has a value or the observed total is
-                // missing, the result is the -666 sentinel.
-                CombinedTotalCrashes = ((CMF1 != null && CMF1.CMF_Total.HasValue()) || (CMF2 != null && CMF2.CMF_Total.HasValue()) || (CMF3 != null && CMF3.CMF_Total.HasValue()))
-                    && Observed_Total.HasValue()
-                    ? (CMF1 != null ? CMF1.CMF_Total.GetValueOrOne() : 1d)
-                        * (CMF2 != null ? CMF2.CMF_Total.GetValueOrOne() : 1d)
-                        * (CMF3 != null ? CMF3.CMF_Total.GetValueOrOne() : 1d)
-                        * Observed_Total
-                    : -666d;
-                OnPropertyChanged("CombinedTotalCrashes");
+                Calc();
             }
         }
 

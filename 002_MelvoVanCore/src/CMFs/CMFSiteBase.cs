@@ -179,15 +179,13 @@ namespace MelvoVan.Core.CMFs
                 Calc_CMF_SPLBUB();
                 Calc_CMF_PDOLBUB();
                 Calc_CMFLBUB();
-                // When bounds exist, only the crash bounds are set. The point estimate
-                // TotalCrashes is set only when there is no total standard error, so the two
-                // outcomes never come from the same call.
+                // When bounds exist, the crash bounds are set as well as the point estimate.
                 if (CMFLB.HasValue() && CMFUB.HasValue() && Observed_Total.HasValue())
                 {
                     TotalCrashesLB = Observed_Total * CMFLB;
                     TotalCrashesUB = Observed_Total * CMFUB;
                 }
-                else if (CMF_Total.HasValue() && !(StandardError_Total.HasValue()) && Observed_Total.HasValue())
+                if (CMF_Total.HasValue() && Observed_Total.HasValue())
                 {
                     // For example, Observed_Total 10 and CMF_Total 0.8 give TotalCrashes 8.
                     TotalCrashes = Observed_Total * CMF_Total;

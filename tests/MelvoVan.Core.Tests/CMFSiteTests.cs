@@ -1,0 +1,42 @@
+using MelvoVan.Core.CMFs;
+using Xunit;
+
+namespace MelvoVan.Core.Tests
+{
+    public class CMFSiteTests
+    {
+        // A site as AddSegment makes it, with the observed counts entered on its tab.
+        static CMFSite Site(double fi, double pdo)
+        {
+            var site = new CMFSite(true);
+            site.Observed_FI = fi;
+            site.Observed_PDO = pdo;
+            return site;
+        }
+
+        [Fact]
+        public void UserDefinedFactorWithStandardErrorEstimatesCrashes()
+        {
+            var site = Site(3, 7);
+            site.CMF1SelectedType = CMF_Types.Custom;
+            site.CMF1.StandardError_Total = 0.1;
+            site.CMF1.CMF_Total = 0.8;
+            // (3 + 7) * 0.8 = 8; bounds 10 * (0.8 - 2 * 0.1) = 6 and 10 * (0.8 + 2 * 0.1) = 10
+            Assert.Equal(8, site.CMF1.TotalCrashes, 6);
+            Assert.Equal(6, site.CMF1.TotalCrashesLB, 6);
+        }
+
+        [Fact]
+        public void ResetCountermeasureUpdatesCombinedTotal()
+        {
+            var site = Site(3, 7);
+            site.CMF1SelectedType = CMF_Types.Custom;
+            site.CMF1.CMF_Total = 0.9;
+            site.CMF2SelectedType = CMF_Types.Custom;
+            site.CMF2.CMF_Total = 0.8;
+            site.CMF2SelectedType = null; // ResetCMF("2")
+            // 10 * 0.9 = 9, no longer 10 * 0.9 * 0.8 = 7.2
+            Assert.Equal(9, site.CombinedTotalCrashes, 6);
+        }
+    }
+}
