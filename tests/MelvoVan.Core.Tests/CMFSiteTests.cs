@@ -38,5 +38,25 @@ namespace MelvoVan.Core.Tests
             // 10 * 0.9 = 9, no longer 10 * 0.9 * 0.8 = 7.2
             Assert.Equal(9, site.CombinedTotalCrashes, 6);
         }
+
+        [Fact]
+        public void AdditionalYearInheritsFactorsAndKeepsItsOwnCounts()
+        {
+            var parent = Site(3, 7);
+            parent.CMF1SelectedType = CMF_Types.Custom;
+            parent.CMF1.CMF_Total = 0.8;
+            parent.CMF2SelectedType = CMF_Types.Roadside_Hazard_Rating;
+            var rhr = (CMF_RoadsideHazardRating)parent.CMF2;
+            rhr.ERHR = 3;
+            rhr.PRHR = 5;
+            var year = Site(5, 15);
+            year.IsChild = true;
+            year.Parent = parent.ID;
+            year.InheritFromParent(parent); // SelectedIndex on the additional year
+            // user-defined factor: (5 + 15) * 0.8 = 16
+            Assert.Equal(16, year.CMF1.TotalCrashes, 6);
+            // hazard rating 3 -> 5: exp(0.0668 * (5 - 3)) = exp(0.1336) = 1.142935; 20 * 1.142935 = 22.859
+            Assert.Equal(22.859, year.CMF2.TotalCrashes, 3);
+        }
     }
 }

@@ -101,7 +101,8 @@ namespace MelvoVan.Core.CMFs
                 IsOverrideCMF3Enabled = cmfParent.IsOverrideCMF3Enabled;
 
                 // Factors that survive the assignments above pull their own values from the
-                // matching parent factor. The parent factor may be null here.
+                // matching parent factor, then take this year's observed counts. The parent factor
+                // may be null here.
                 if (CMF1 != null)
                 {
                     CMF1.InheritFromParent(cmfParent.CMF1);
@@ -115,6 +116,12 @@ namespace MelvoVan.Core.CMFs
                 if (CMF3 != null)
                 {
                     CMF3.InheritFromParent(cmfParent.CMF3);
+                }
+                foreach (var cmf in new[] { CMF1, CMF2, CMF3 }.Where(c => c != null))
+                {
+                    cmf.Observed_Total = _Observed_Total;
+                    cmf.Observed_FI = _Observed_FI;
+                    cmf.Observed_PDO = _Observed_PDO;
                 }
                 Calc();
             }

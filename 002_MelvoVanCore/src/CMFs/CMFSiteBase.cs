@@ -162,10 +162,25 @@ namespace MelvoVan.Core.CMFs
         }
         
         /// <summary>
-        /// This does nothing by default. Derived classes may copy values from a parent.
+        /// A user-defined factor takes its factors, standard errors and name from the parent's
+        /// factor. Derived classes copy their own inputs instead.
         /// </summary>
         public virtual void InheritFromParent(CMFSiteBase parent)
         {
+            if (parent != null)
+            {
+                IsCustom = parent.IsCustom;
+                CMF_FI = parent.CMF_FI;
+                CMF_PDO = parent.CMF_PDO;
+                CMF_SP = parent.CMF_SP;
+                CMF_Total = parent.CMF_Total;
+                StandardError_FI = parent.StandardError_FI;
+                StandardError_PDO = parent.StandardError_PDO;
+                StandardError_SP = parent.StandardError_SP;
+                StandardError_Total = parent.StandardError_Total;
+                CMF_Name = parent.CMF_Name;
+                Calc();
+            }
         }
         /// <summary>
         /// Results are computed only when IsCustom is true. Each severity's bounds are computed
