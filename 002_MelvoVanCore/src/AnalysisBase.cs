@@ -264,9 +264,9 @@ namespace MelvoVan.Core {
             }
           // The per-year values divide the whole-period expected values by the parent plus its
           // additional years. Example: an expected total of 9 over 3 years gives 3 per year.
-          parent.NexpectedPerYr_FI    = parent.Nexpected_FI    / sites.Count();
-          parent.NexpectedPerYr_PDO   = parent.Nexpected_PDO   / sites.Count();
-          parent.NexpectedPerYr_Total = parent.Nexpected_Total / sites.Count();
+          parent.NexpectedPerYr_FI    = PerYear( parent.Nexpected_FI,    sites.Count() );
+          parent.NexpectedPerYr_PDO   = PerYear( parent.Nexpected_PDO,   sites.Count() );
+          parent.NexpectedPerYr_Total = PerYear( parent.Nexpected_Total, sites.Count() );
           }
         }
       }
@@ -284,9 +284,9 @@ namespace MelvoVan.Core {
         var sites              = Sites.Where( s => s.ID == site.ID || s.Parent == site.ID );
         // Each parent receives the analysis-wide expected values divided by its own year count,
         // not a share that belongs to that site.
-        site.NexpectedPerYr_FI = Nexpected_FI / sites.Count();
-        site.NexpectedPerYr_PDO = Nexpected_PDO / sites.Count();
-        site.NexpectedPerYr_Total = Nexpected_Total / sites.Count();
+        site.NexpectedPerYr_FI = PerYear( Nexpected_FI, sites.Count() );
+        site.NexpectedPerYr_PDO = PerYear( Nexpected_PDO, sites.Count() );
+        site.NexpectedPerYr_Total = PerYear( Nexpected_Total, sites.Count() );
         }
       }
 
@@ -354,14 +354,14 @@ namespace MelvoVan.Core {
             CalcCh12SiteEB( id );
           else
             CalcCh1011SiteEB( id );
-          parent.NexpectedPerYr_FI    = parent.Nexpected_FI    / yearSites.Count();
-          parent.NexpectedPerYr_PDO   = parent.Nexpected_PDO   / yearSites.Count();
-          parent.NexpectedPerYr_Total = parent.Nexpected_Total / yearSites.Count();
+          parent.NexpectedPerYr_FI    = PerYear( parent.Nexpected_FI,    yearSites.Count() );
+          parent.NexpectedPerYr_PDO   = PerYear( parent.Nexpected_PDO,   yearSites.Count() );
+          parent.NexpectedPerYr_Total = PerYear( parent.Nexpected_Total, yearSites.Count() );
           details.Insert( 2, new SiteSummaryDetail( Guid.Empty, "Total Expected Crashes (entire study period)", new Tuple<double, double, double>( parent.Nexpected_FI, parent.Nexpected_PDO, parent.Nexpected_Total ) ) {
             IsEBTotal = true,
             SiteNo    = 1
           } );
-          details.Insert( 3, new SiteSummaryDetail( Guid.Empty, "Total Expected Crashes (crashes/year)", new Tuple<double, double, double>( parent.Nexpected_FI / yearSites.Count(), parent.Nexpected_PDO / yearSites.Count(), parent.Nexpected_Total / yearSites.Count() ) ) {
+          details.Insert( 3, new SiteSummaryDetail( Guid.Empty, "Total Expected Crashes (crashes/year)", PerYear( parent.GetExpectedCrashes(), yearSites.Count() ) ) {
             IsEBTotal  = true,
             SiteNo     = 1,
             SpaceBelow = true
@@ -404,13 +404,10 @@ namespace MelvoVan.Core {
           IsCombinedTotal = true
         } );
 
-        // Each child's values are added onto these tuples in place, so GetTotalCrashes must return
-        // a fresh tuple and not one the parent still holds.
         totalPredict1 = parent.GetTotalCrashes( 1 );
         totalPredict2 = parent.GetTotalCrashes( 2 );
         totalPredict3 = parent.GetTotalCrashes( 3 );
         totalPredict123 = new Tuple<double, double, double>( parent.CombinedTotalCrashes, -666, -666 );
-        int extra = 0;
 
         foreach( CMFSite child in Sites.ChildrenOf( parent ).InOrder() ) {
           child.InheritFromParent( parent );
@@ -431,9 +428,7 @@ namespace MelvoVan.Core {
             Order   = child.Order,
             SiteNo  = 2
           } );
-          // extra grows for each child, so only the combined row's year label moves by the child's
-          // position.
-          details.Add( new SiteSummaryDetail( child.ID, string.Format( "Additional Year - {0} with Countermeasure 1, 2 & 3", child.AnalysisYear + extra++ ), new Tuple<double, double, double>( child.CombinedTotalCrashes, -666, -666 ) ) {
+          details.Add( new SiteSummaryDetail( child.ID, string.Format( "Additional Year - {0} with Countermeasure 1, 2 & 3", child.AnalysisYear ), new Tuple<double, double, double>( child.CombinedTotalCrashes, -666, -666 ) ) {
             IsChild         = true,
             Order           = child.Order,
             SiteNo          = 2,
@@ -442,33 +437,27 @@ namespace MelvoVan.Core {
           } );
 
           detail = child.GetTotalCrashes( 1 );
-          totalPredict1.Item1 += detail.Item1;
-          totalPredict1.Item2 += detail.Item2;
-          totalPredict1.Item3 += detail.Item3;
+          totalPredict1 = Add( totalPredict1, detail );
 
           detail = child.GetTotalCrashes( 2 );
-          totalPredict2.Item1 += detail.Item1;
-          totalPredict2.Item2 += detail.Item2;
-          totalPredict2.Item3 += detail.Item3;
+          totalPredict2 = Add( totalPredict2, detail );
 
           detail = child.GetTotalCrashes( 3 );
-          totalPredict3.Item1 += detail.Item1;
-          totalPredict3.Item2 += detail.Item2;
-          totalPredict3.Item3 += detail.Item3;
+          totalPredict3 = Add( totalPredict3, detail );
 
-          totalPredict123 = new Tuple<double, double, double>( totalPredict123.Item1 + child.CombinedTotalCrashes, -666, -666 );
+          totalPredict123 = new Tuple<double, double, double>( Add( totalPredict123.Item1, child.CombinedTotalCrashes ), -666, -666 );
           }
 
-        details.Insert( 0, new SiteSummaryDetail( Guid.Empty, "Total crashes with Countermeasure 1", new Tuple<double, double, double>( totalPredict1.Item1 / yearSites.Count(), totalPredict1.Item2 / yearSites.Count(), totalPredict1.Item3 / yearSites.Count() ) ) {
+        details.Insert( 0, new SiteSummaryDetail( Guid.Empty, "Total crashes with Countermeasure 1", PerYear( totalPredict1, yearSites.Count() ) ) {
           IsTotal = true
         } );
-        details.Insert( 1, new SiteSummaryDetail( Guid.Empty, "Total crashes with Countermeasure 2", new Tuple<double, double, double>( totalPredict2.Item1 / yearSites.Count(), totalPredict2.Item2 / yearSites.Count(), totalPredict2.Item3 / yearSites.Count() ) ) {
+        details.Insert( 1, new SiteSummaryDetail( Guid.Empty, "Total crashes with Countermeasure 2", PerYear( totalPredict2, yearSites.Count() ) ) {
           IsTotal = true
         } );
-        details.Insert( 2, new SiteSummaryDetail( Guid.Empty, "Total crashes with Countermeasure 3", new Tuple<double, double, double>( totalPredict3.Item1 / yearSites.Count(), totalPredict3.Item2 / yearSites.Count(), totalPredict3.Item3 / yearSites.Count() ) ) {
+        details.Insert( 2, new SiteSummaryDetail( Guid.Empty, "Total crashes with Countermeasure 3", PerYear( totalPredict3, yearSites.Count() ) ) {
           IsTotal = true
         } );
-        details.Insert( 3, new SiteSummaryDetail( Guid.Empty, "Total crashes with Countermeasure 1, 2 & 3", new Tuple<double, double, double>( totalPredict123.Item1 / yearSites.Count(), -666, -666 ) ) {
+        details.Insert( 3, new SiteSummaryDetail( Guid.Empty, "Total crashes with Countermeasure 1, 2 & 3", PerYear( totalPredict123, yearSites.Count() ) ) {
           IsTotal         = true,
           SpaceBelow      = true,
           IsCombinedTotal = true
@@ -586,10 +575,10 @@ namespace MelvoVan.Core {
       int yearsCounted = 0;
       List<SiteSummaryDetail> details = new List<SiteSummaryDetail>();
       List<SiteSummaryDetail> list = null;
-      Tuple<double, double, double> listTotalPred1 = new Tuple<double, double, double>( 0, 0, 0 );
-      Tuple<double, double, double> listTotalPred2 = new Tuple<double, double, double>( 0, 0, 0 );
-      Tuple<double, double, double> listTotalPred3 = new Tuple<double, double, double>( 0, 0, 0 );
-      Tuple<double, double, double> listTotalPred123 = new Tuple<double, double, double>( 0, -666, -666 );
+      Tuple<double, double, double> listTotalPred1 = new Tuple<double, double, double>( -666, -666, -666 );
+      Tuple<double, double, double> listTotalPred2 = new Tuple<double, double, double>( -666, -666, -666 );
+      Tuple<double, double, double> listTotalPred3 = new Tuple<double, double, double>( -666, -666, -666 );
+      Tuple<double, double, double> listTotalPred123 = new Tuple<double, double, double>( -666, -666, -666 );
       Tuple<double, double, double> detail;
 
       foreach( CMFSite parent in Sites.OnlyParents().InOrder() ) {
@@ -597,20 +586,20 @@ namespace MelvoVan.Core {
         details.AddRange( list.Where( s => !s.IsTotal && !s.IsEBTotal ).ToArray() );
         
         detail = parent.GetTotalCrashes( 1 );
-        listTotalPred1 = new Tuple<double, double, double>( listTotalPred1.Item1 + detail.Item1, listTotalPred1.Item2 + detail.Item2, listTotalPred1.Item3 + detail.Item3 );
+        listTotalPred1 = Add( listTotalPred1, detail );
         detail = parent.GetTotalCrashes( 2 );
-        listTotalPred2 = new Tuple<double, double, double>( listTotalPred2.Item1 + detail.Item1, listTotalPred2.Item2 + detail.Item2, listTotalPred2.Item3 + detail.Item3 );
+        listTotalPred2 = Add( listTotalPred2, detail );
         detail = parent.GetTotalCrashes( 3 );
-        listTotalPred3 = new Tuple<double, double, double>( listTotalPred3.Item1 + detail.Item1, listTotalPred3.Item2 + detail.Item2, listTotalPred3.Item3 + detail.Item3 );
-        listTotalPred123 = new Tuple<double, double, double>( listTotalPred123.Item1 + parent.CombinedTotalCrashes, -666, -666 );
+        listTotalPred3 = Add( listTotalPred3, detail );
+        listTotalPred123 = new Tuple<double, double, double>( Add( listTotalPred123.Item1, parent.CombinedTotalCrashes ), -666, -666 );
         foreach( CMFSite child in Sites.ChildrenOf( parent ).InOrder() ) {
           detail = child.GetTotalCrashes( 1 );
-          listTotalPred1 = new Tuple<double, double, double>( listTotalPred1.Item1 + detail.Item1, listTotalPred1.Item2 + detail.Item2, listTotalPred1.Item3 + detail.Item3 );
+          listTotalPred1 = Add( listTotalPred1, detail );
           detail = child.GetTotalCrashes( 2 );
-          listTotalPred2 = new Tuple<double, double, double>( listTotalPred2.Item1 + detail.Item1, listTotalPred2.Item2 + detail.Item2, listTotalPred2.Item3 + detail.Item3 );
+          listTotalPred2 = Add( listTotalPred2, detail );
           detail = child.GetTotalCrashes( 3 );
-          listTotalPred3 = new Tuple<double, double, double>( listTotalPred3.Item1 + detail.Item1, listTotalPred3.Item2 + detail.Item2, listTotalPred3.Item3 + detail.Item3 );
-          listTotalPred123 = new Tuple<double, double, double>( listTotalPred123.Item1 + child.CombinedTotalCrashes, -666, -666 );
+          listTotalPred3 = Add( listTotalPred3, detail );
+          listTotalPred123 = new Tuple<double, double, double>( Add( listTotalPred123.Item1, child.CombinedTotalCrashes ), -666, -666 );
           // Each child and each parent counts as one year. Example: 2 parents with 1 additional
           // year each gives 4.
           yearsCounted++;
@@ -618,25 +607,53 @@ namespace MelvoVan.Core {
         yearsCounted++;
         }
 
-      details.Insert( 0, new SiteSummaryDetail( Guid.Empty, "Total Crashes with Countermeasure 1", new Tuple<double, double, double>( listTotalPred1.Item1 / yearsCounted, listTotalPred1.Item2 / yearsCounted, listTotalPred1.Item3 / yearsCounted ) ) {
+      details.Insert( 0, new SiteSummaryDetail( Guid.Empty, "Total Crashes with Countermeasure 1", PerYear( listTotalPred1, yearsCounted ) ) {
         IsTotal = true,
         SiteNo  = 0
       } );
-      details.Insert( 1, new SiteSummaryDetail( Guid.Empty, "Total Crashes with Countermeasure 2", new Tuple<double, double, double>( listTotalPred2.Item1 / yearsCounted, listTotalPred2.Item2 / yearsCounted, listTotalPred2.Item3 / yearsCounted ) ) {
+      details.Insert( 1, new SiteSummaryDetail( Guid.Empty, "Total Crashes with Countermeasure 2", PerYear( listTotalPred2, yearsCounted ) ) {
         IsTotal = true,
         SiteNo  = 0
       } );
-      details.Insert( 2, new SiteSummaryDetail( Guid.Empty, "Total Crashes with Countermeasure 3", new Tuple<double, double, double>( listTotalPred3.Item1 / yearsCounted, listTotalPred3.Item2 / yearsCounted, listTotalPred3.Item3 / yearsCounted ) ) {
+      details.Insert( 2, new SiteSummaryDetail( Guid.Empty, "Total Crashes with Countermeasure 3", PerYear( listTotalPred3, yearsCounted ) ) {
         IsTotal = true,
         SiteNo  = 0
       } );
-      details.Insert( 3, new SiteSummaryDetail( Guid.Empty, "Total Crashes with Countermeasure 1, 2 & 3", new Tuple<double, double, double>( listTotalPred123.Item1 / yearsCounted, -666, -666 ) ) {
+      details.Insert( 3, new SiteSummaryDetail( Guid.Empty, "Total Crashes with Countermeasure 1, 2 & 3", PerYear( listTotalPred123, yearsCounted ) ) {
         IsTotal         = true,
         SiteNo          = 0,
         SpaceBelow      = true
       } );
 
       return details;
+      }
+
+    /// <summary>
+    /// Sums of years and per-year values: -666 and -6666 markers are no values, so they are never
+    /// added or divided.
+    /// </summary>
+    static double Add ( double a, double b ) {
+      return !a.HasValue() ? b : !b.HasValue() ? a : a + b;
+      }
+
+    static Tuple<double, double, double> Add ( Tuple<double, double, double> a, Tuple<double, double, double> b ) {
+      return new Tuple<double, double, double>( Add( a.Item1, b.Item1 ), Add( a.Item2, b.Item2 ), Add( a.Item3, b.Item3 ) );
+      }
+
+    static double PerYear ( double value, int years ) {
+      return value.HasValue() ? value / years : value;
+      }
+
+    static Tuple<double, double, double> PerYear ( Tuple<double, double, double> t, int years ) {
+      return new Tuple<double, double, double>( PerYear( t.Item1, years ), PerYear( t.Item2, years ), PerYear( t.Item3, years ) );
+      }
+
+    /// <summary>
+    /// Observed counts over several years are a value only when every year has one; a negative
+    /// count is a sum holding a -666 marker.
+    /// </summary>
+    static double SumOfYears ( IEnumerable<double> values ) {
+      return values.All( v => v.HasValue() && v >= 0 ) ? values.Sum() : NumberExtensions.EMPTY;
       }
 
     protected void CalcCh1011SiteEB ( Guid id ) {
@@ -647,9 +664,9 @@ namespace MelvoVan.Core {
       var predFI    = sites.Sum( s => s.GetPredictedCrashes().Item1 );
       var predPDO   = sites.Sum( s => s.GetPredictedCrashes().Item2 );
       var predTotal = sites.Sum( s => s.GetPredictedCrashes().Item3 );
-      var actualFI  = sites.Sum( s => s.GetObservedCrashes().Item1 );
-      var actualPDO = sites.Sum( s => s.GetObservedCrashes().Item2 );
-      var actualTot = sites.Sum( s => s.GetObservedCrashes().Item3 );
+      var actualFI  = SumOfYears( sites.Select( s => s.GetObservedCrashes().Item1 ) );
+      var actualPDO = SumOfYears( sites.Select( s => s.GetObservedCrashes().Item2 ) );
+      var actualTot = SumOfYears( sites.Select( s => s.GetObservedCrashes().Item3 ) );
 
       // Site EB runs only when k and all three predicted sums exist and are not negative;
       // otherwise the site's expected values keep whatever they held before.
@@ -687,9 +704,9 @@ namespace MelvoVan.Core {
       var site  = Sites.ByID( id );
       var sites = Sites.Where( s => s.ID == id || s.Parent == id );
 
-      double actualFI  = sites.Sum( s => s.GetObservedCrashes().Item1 );
-      double actualPDO = sites.Sum( s => s.GetObservedCrashes().Item2 );
-      double actualTot = sites.Sum( s => s.GetObservedCrashes().Item3 );
+      double actualFI  = SumOfYears( sites.Select( s => s.GetObservedCrashes().Item1 ) );
+      double actualPDO = SumOfYears( sites.Select( s => s.GetObservedCrashes().Item2 ) );
+      double actualTot = SumOfYears( sites.Select( s => s.GetObservedCrashes().Item3 ) );
 
       // Same choice as the other site EB: the total-only route is taken only when FI and PDO
       // observations are both unusable.
