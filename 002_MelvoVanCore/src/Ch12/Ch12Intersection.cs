@@ -4153,7 +4153,7 @@ namespace MelvoVan.Core.Ch12
                         // For unsignalized types, pedestrian crashes are a fixed fraction of the
                         // vehicle total. For example, Nbi 2.0 with fpedi 0.021 and Ci 1 gives
                         // 0.042.
-                        Npedi = Nbi * fpedi * (double)Ci;
+                        Npedi = Nbi * fpedi;
                     }
                 }
                 else
@@ -4282,7 +4282,7 @@ namespace MelvoVan.Core.Ch12
             {
                 // Bicycle crashes are a fixed fraction of the vehicle total for every intersection
                 // type. For example, Nbi 2.0 with 0.015 gives 0.03.
-                Nbikei = Nbi * fbikei * (double)Ci;
+                Nbikei = Nbi * fbikei;
             }
         }
 

@@ -5102,9 +5102,8 @@ namespace MelvoVan.Core.Ch12
         {
             if (Nbr.HasValue() && fpedr.HasValue() && Cr.HasValue())
             {
-                // Cr is applied again on top of Nbr, which already includes Cr. With Cr 1.1 the
-                // pedestrian count scales by 1.21.
-                Npedr = Nbr * fpedr * Cr;
+                // Nbr already includes Cr, so Cr is not applied again.
+                Npedr = Nbr * fpedr;
             }
         }
         #endregion
@@ -5122,7 +5121,7 @@ namespace MelvoVan.Core.Ch12
         {
             if (Nbr.HasValue() && fbiker.HasValue() && Cr.HasValue())
             {
-                Nbiker = Nbr * fbiker * Cr;
+                Nbiker = Nbr * fbiker;
             }
         }
         #endregion
