@@ -58,5 +58,18 @@ namespace MelvoVan.Core.Tests
             // hazard rating 3 -> 5: exp(0.0668 * (5 - 3)) = exp(0.1336) = 1.142935; 20 * 1.142935 = 22.859
             Assert.Equal(22.859, year.CMF2.TotalCrashes, 3);
         }
+
+        [Fact]
+        public void DuplicateUpdatesItsOwnCombinedTotal()
+        {
+            var site = Site(3, 7);
+            site.CMF1SelectedType = CMF_Types.Custom;
+            site.CMF1.CMF_Total = 0.8;
+            var copy = (CMFSite)site.Duplicate();
+            copy.CMF1.CMF_Total = 0.5;
+            // copy 10 * 0.5 = 5; the original keeps 10 * 0.8 = 8
+            Assert.Equal(5, copy.CombinedTotalCrashes, 6);
+            Assert.Equal(8, site.CombinedTotalCrashes, 6);
+        }
     }
 }

@@ -23,5 +23,15 @@ namespace MelvoVan.Core.Tests
             Assert.Equal(0.051, intersection.Npedi, 3);
             Assert.Equal(0.039, intersection.Nbikei, 3);
         }
+
+        [Fact]
+        public void SignalizedIntersectionTypeIsAnnounced()
+        {
+            var intersection = new Ch11Intersection();
+            var raised = new List<string>();
+            intersection.PropertyChanged += (s, e) => raised.Add(e.PropertyName);
+            intersection.IntersectionType = Ch11IntersectionTypes.Type4SG;
+            Assert.Contains(nameof(intersection.IsIsIntersectionTypeSignalized), raised);
+        }
     }
 }

@@ -151,6 +151,12 @@ namespace MelvoVan.Core.CMFs
             {
                 copy.CMF3 = CMF3.Duplicate();
             }
+            // The cloned factors still carry this site's handler; they report to the copy instead.
+            foreach (var cmf in new[] { copy.CMF1, copy.CMF2, copy.CMF3 })
+            {
+                SetIsDirtyHandler(cmf, set: false);
+                copy.SetIsDirtyHandler(cmf, set: true);
+            }
             return copy;
         }
 

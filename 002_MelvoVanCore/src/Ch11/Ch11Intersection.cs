@@ -354,7 +354,7 @@ namespace MelvoVan.Core.Ch11
                     this.OnPropertyChanged("IntersectionType");
                     // pni is announced too because its getter depends on the intersection type.
                     this.OnPropertyChanged("pni");
-                    this.OnPropertyChanged("IsIntersectionTypeSignalized", true);
+                    this.OnPropertyChanged("IsIsIntersectionTypeSignalized", true);
                 }
             }
         }
