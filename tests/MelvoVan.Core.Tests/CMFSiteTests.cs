@@ -5,12 +5,18 @@ namespace MelvoVan.Core.Tests
 {
     public class CMFSiteTests
     {
-        // A site as AddSegment makes it, with the observed counts entered on its tab.
-        static CMFSite Site(double fi, double pdo)
+        // A site as AddSegment makes it, with the observed counts entered on its tab and, when
+        // given, a user-defined first countermeasure.
+        static CMFSite Site(double fi, double pdo, double cmf1 = NumberExtensions.EMPTY)
         {
             var site = new CMFSite(true);
             site.Observed_FI = fi;
             site.Observed_PDO = pdo;
+            if (cmf1.HasValue())
+            {
+                site.CMF1SelectedType = CMF_Types.Custom;
+                site.CMF1.CMF_Total = cmf1;
+            }
             return site;
         }
 
@@ -29,9 +35,7 @@ namespace MelvoVan.Core.Tests
         [Fact]
         public void ResetCountermeasureUpdatesCombinedTotal()
         {
-            var site = Site(3, 7);
-            site.CMF1SelectedType = CMF_Types.Custom;
-            site.CMF1.CMF_Total = 0.9;
+            var site = Site(3, 7, 0.9);
             site.CMF2SelectedType = CMF_Types.Custom;
             site.CMF2.CMF_Total = 0.8;
             site.CMF2SelectedType = null; // ResetCMF("2")
@@ -42,9 +46,7 @@ namespace MelvoVan.Core.Tests
         [Fact]
         public void AdditionalYearInheritsFactorsAndKeepsItsOwnCounts()
         {
-            var parent = Site(3, 7);
-            parent.CMF1SelectedType = CMF_Types.Custom;
-            parent.CMF1.CMF_Total = 0.8;
+            var parent = Site(3, 7, 0.8);
             parent.CMF2SelectedType = CMF_Types.Roadside_Hazard_Rating;
             var rhr = (CMF_RoadsideHazardRating)parent.CMF2;
             rhr.ERHR = 3;
@@ -62,9 +64,7 @@ namespace MelvoVan.Core.Tests
         [Fact]
         public void DuplicateUpdatesItsOwnCombinedTotal()
         {
-            var site = Site(3, 7);
-            site.CMF1SelectedType = CMF_Types.Custom;
-            site.CMF1.CMF_Total = 0.8;
+            var site = Site(3, 7, 0.8);
             var copy = (CMFSite)site.Duplicate();
             copy.CMF1.CMF_Total = 0.5;
             // copy 10 * 0.5 = 5; the original keeps 10 * 0.8 = 8
