@@ -3,6 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
+using System.Xml.Serialization;
 using ProtoBuf;
 namespace MelvoVan.Core.CMFs
 {
@@ -100,7 +101,8 @@ namespace MelvoVan.Core.CMFs
                 IsOverrideCMF3Enabled = cmfParent.IsOverrideCMF3Enabled;
 
                 // Factors that survive the assignments above pull their own values from the
-                // matching parent factor. The parent factor may be null here.
+                // matching parent factor, then take this year's observed counts. The parent factor
+                // may be null here.
                 if (CMF1 != null)
                 {
                     CMF1.InheritFromParent(cmfParent.CMF1);
@@ -114,6 +116,12 @@ namespace MelvoVan.Core.CMFs
                 if (CMF3 != null)
                 {
                     CMF3.InheritFromParent(cmfParent.CMF3);
+                }
+                foreach (var cmf in new[] { CMF1, CMF2, CMF3 }.Where(c => c != null))
+                {
+                    cmf.Observed_Total = _Observed_Total;
+                    cmf.Observed_FI = _Observed_FI;
+                    cmf.Observed_PDO = _Observed_PDO;
                 }
                 Calc();
             }
@@ -143,6 +151,12 @@ namespace MelvoVan.Core.CMFs
             {
                 copy.CMF3 = CMF3.Duplicate();
             }
+            // The cloned factors still carry this site's handler; they report to the copy instead.
+            foreach (var cmf in new[] { copy.CMF1, copy.CMF2, copy.CMF3 })
+            {
+                SetIsDirtyHandler(cmf, set: false);
+                copy.SetIsDirtyHandler(cmf, set: true);
+            }
             return copy;
         }
 
@@ -164,6 +178,7 @@ namespace MelvoVan.Core.CMFs
             }
         }
 
+        [XmlIgnore]
         public IDictionary CMFTypes
         {
             get
@@ -236,8 +251,23 @@ namespace MelvoVan.Core.CMFs
 
         public long TempAADT { get; set; }
 
+        /// <summary>
+        /// CombinedTotalCrashes is the product of each present factor's CMF_Total, with an absent
+        /// factor or a factor without a value counting as 1, times Observed_Total. For example,
+        /// factors 0.9 and 0.8 with no third and 10 observed crashes give 0.9 * 0.8 * 1 * 10 = 7.2.
+        /// When no factor has a value or the observed total is missing, the result is the -666
+        /// sentinel.
+        /// </summary>
         public override void Calc()
         {
+            CombinedTotalCrashes = ((CMF1 != null && CMF1.CMF_Total.HasValue()) || (CMF2 != null && CMF2.CMF_Total.HasValue()) || (CMF3 != null && CMF3.CMF_Total.HasValue()))
+                && Observed_Total.HasValue()
+                ? (CMF1 != null ? CMF1.CMF_Total.GetValueOrOne() : 1d)
+                    * (CMF2 != null ? CMF2.CMF_Total.GetValueOrOne() : 1d)
+                    * (CMF3 != null ? CMF3.CMF_Total.GetValueOrOne() : 1d)
+                    * Observed_Total
+                : -666d;
+            OnPropertyChanged("CombinedTotalCrashes");
         }
 
         /// <summary>
@@ -527,24 +557,10 @@ namespace MelvoVan.Core.CMFs
                 OnPropertyChanged("IsDirty", true);
             }
 
-            // Only a change to a factor's TotalCrashes triggers a recompute of the combined
-            // estimate. A change to Observed_Total alone does not refresh CombinedTotalCrashes
-            // until a factor raises TotalCrashes.
+            // A change to a factor's TotalCrashes recomputes the combined estimate.
             if (e.PropertyName.Equals("TotalCrashes"))
             {
-                // CombinedTotalCrashes is the product of each present factor's CMF_Total, with an
-                // absent factor or a factor without a value counting as 1, times Observed_Total.
-                // For example, factors 0.9 and 0.8 with no third and 10 observed crashes give 0.9
-                // * 0.8 * 1 * 10 = 7.2. When no factor has a value or the observed total is
-                // missing, the result is the -666 sentinel.
-                CombinedTotalCrashes = ((CMF1 != null && CMF1.CMF_Total.HasValue()) || (CMF2 != null && CMF2.CMF_Total.HasValue()) || (CMF3 != null && CMF3.CMF_Total.HasValue()))
-                    && Observed_Total.HasValue()
-                    ? (CMF1 != null ? CMF1.CMF_Total.GetValueOrOne() : 1d)
-                        * (CMF2 != null ? CMF2.CMF_Total.GetValueOrOne() : 1d)
-                        * (CMF3 != null ? CMF3.CMF_Total.GetValueOrOne() : 1d)
-                        * Observed_Total
-                    : -666d;
-                OnPropertyChanged("CombinedTotalCrashes");
+                Calc();
             }
         }
 
@@ -617,8 +633,11 @@ namespace MelvoVan.Core.CMFs
         [ProtoMember(12, IsRequired = true)]
         public bool UsePartC { get; set; }
 
+        [XmlIgnore]
         public bool IsOverrideCMF1Enabled { get; private set; }
+        [XmlIgnore]
         public bool IsOverrideCMF2Enabled { get; private set; }
+        [XmlIgnore]
         public bool IsOverrideCMF3Enabled { get; private set; }
 
         [ProtoMember(13, IsRequired = true)]

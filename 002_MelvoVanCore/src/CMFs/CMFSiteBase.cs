@@ -23,6 +23,9 @@ namespace MelvoVan.Core.CMFs
     [ProtoInclude(58, typeof(CMF_StopToSignal))]
     [ProtoInclude(59, typeof(CMF_Superelevation))]
     [ProtoInclude(60, typeof(CMF_VerticalGrade))]
+    [XmlInclude(typeof(CMF_CenterlineRumbleStrips)), XmlInclude(typeof(CMF_HorizontalCurve)), XmlInclude(typeof(CMF_IntersectionSkew)), XmlInclude(typeof(CMF_LaneWidth))]
+    [XmlInclude(typeof(CMF_Lighting)), XmlInclude(typeof(CMF_PavedShoulder)), XmlInclude(typeof(CMF_RoadsideHazardRating)), XmlInclude(typeof(CMF_ShoulderRumbleStrips))]
+    [XmlInclude(typeof(CMF_StopToSignal)), XmlInclude(typeof(CMF_Superelevation)), XmlInclude(typeof(CMF_VerticalGrade))]
     public class CMFSiteBase : CommonBase
     {
         /// <summary>
@@ -159,10 +162,25 @@ namespace MelvoVan.Core.CMFs
         }
         
         /// <summary>
-        /// This does nothing by default. Derived classes may copy values from a parent.
+        /// A user-defined factor takes its factors, standard errors and name from the parent's
+        /// factor. Derived classes copy their own inputs instead.
         /// </summary>
         public virtual void InheritFromParent(CMFSiteBase parent)
         {
+            if (parent != null)
+            {
+                IsCustom = parent.IsCustom;
+                CMF_FI = parent.CMF_FI;
+                CMF_PDO = parent.CMF_PDO;
+                CMF_SP = parent.CMF_SP;
+                CMF_Total = parent.CMF_Total;
+                StandardError_FI = parent.StandardError_FI;
+                StandardError_PDO = parent.StandardError_PDO;
+                StandardError_SP = parent.StandardError_SP;
+                StandardError_Total = parent.StandardError_Total;
+                CMF_Name = parent.CMF_Name;
+                Calc();
+            }
         }
         /// <summary>
         /// Results are computed only when IsCustom is true. Each severity's bounds are computed
@@ -176,15 +194,13 @@ namespace MelvoVan.Core.CMFs
                 Calc_CMF_SPLBUB();
                 Calc_CMF_PDOLBUB();
                 Calc_CMFLBUB();
-                // When bounds exist, only the crash bounds are set. The point estimate
-                // TotalCrashes is set only when there is no total standard error, so the two
-                // outcomes never come from the same call.
+                // When bounds exist, the crash bounds are set as well as the point estimate.
                 if (CMFLB.HasValue() && CMFUB.HasValue() && Observed_Total.HasValue())
                 {
                     TotalCrashesLB = Observed_Total * CMFLB;
                     TotalCrashesUB = Observed_Total * CMFUB;
                 }
-                else if (CMF_Total.HasValue() && !(StandardError_Total.HasValue()) && Observed_Total.HasValue())
+                if (CMF_Total.HasValue() && Observed_Total.HasValue())
                 {
                     // For example, Observed_Total 10 and CMF_Total 0.8 give TotalCrashes 8.
                     TotalCrashes = Observed_Total * CMF_Total;

@@ -682,6 +682,7 @@ namespace MelvoVan.Core.Ch11
         /// when OverrideLocals is set and one is stored; otherwise it uses the default for the
         /// type, 0.5 for 4D or 0.27 for 4U. With no type set it returns -666.
         /// </summary>
+        [ProtoMember(17, IsRequired = true)]
         [XmlIgnore]
         public double pra
         {
@@ -697,7 +698,7 @@ namespace MelvoVan.Core.Ch11
                 if (_pra != value)
                 {
                     _pra = value;
-                    OnPropertyChanged("pra");
+                    OnPropertyChanged("pra", true);
                 }
             }
         }
@@ -706,6 +707,7 @@ namespace MelvoVan.Core.Ch11
         /// Proportion used in the lighting factor. The lookup order is the override first, then the
         /// type default, then -666.
         /// </summary>
+        [ProtoMember(18, IsRequired = true)]
         [XmlIgnore]
         public double pinr
         {
@@ -721,11 +723,12 @@ namespace MelvoVan.Core.Ch11
                 if (_pinr != value)
                 {
                     _pinr = value;
-                    OnPropertyChanged("pinr");
+                    OnPropertyChanged("pinr", true);
                 }
             }
         }
 
+        [ProtoMember(19, IsRequired = true)]
         [XmlIgnore]
         public double ppnr
         {
@@ -741,11 +744,12 @@ namespace MelvoVan.Core.Ch11
                 if (_ppnr != value)
                 {
                     _ppnr = value;
-                    OnPropertyChanged("ppnr");
+                    OnPropertyChanged("ppnr", true);
                 }
             }
         }
 
+        [ProtoMember(20, IsRequired = true)]
         [XmlIgnore]
         public double pnr
         {
@@ -763,7 +767,7 @@ namespace MelvoVan.Core.Ch11
                 if (_pnr != value)
                 {
                     _pnr = value;
-                    OnPropertyChanged("pnr");
+                    OnPropertyChanged("pnr", true);
                 }
             }
         }

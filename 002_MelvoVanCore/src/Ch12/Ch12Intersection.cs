@@ -749,6 +749,7 @@ namespace MelvoVan.Core.Ch12
             }
         }
         private double _pramvFI;
+        [ProtoMember(29, IsRequired = true)]
         [XmlIgnore]
         public double pramvFI
         {
@@ -774,6 +775,7 @@ namespace MelvoVan.Core.Ch12
             }
         }
         private double _pramvPDO;
+        [ProtoMember(30, IsRequired = true)]
         [XmlIgnore]
         public double pramvPDO
         {
@@ -799,6 +801,7 @@ namespace MelvoVan.Core.Ch12
             }
         }
         private double _premvFI;
+        [ProtoMember(31, IsRequired = true)]
         [XmlIgnore]
         public double premvFI
         {
@@ -825,6 +828,7 @@ namespace MelvoVan.Core.Ch12
         }
 
         private double _premvPDO;
+        [ProtoMember(32, IsRequired = true)]
         [XmlIgnore]
         public double premvPDO
         {
@@ -4149,7 +4153,7 @@ namespace MelvoVan.Core.Ch12
                         // For unsignalized types, pedestrian crashes are a fixed fraction of the
                         // vehicle total. For example, Nbi 2.0 with fpedi 0.021 and Ci 1 gives
                         // 0.042.
-                        Npedi = Nbi * fpedi * (double)Ci;
+                        Npedi = Nbi * fpedi;
                     }
                 }
                 else
@@ -4278,7 +4282,7 @@ namespace MelvoVan.Core.Ch12
             {
                 // Bicycle crashes are a fixed fraction of the vehicle total for every intersection
                 // type. For example, Nbi 2.0 with 0.015 gives 0.03.
-                Nbikei = Nbi * fbikei * (double)Ci;
+                Nbikei = Nbi * fbikei;
             }
         }
 

@@ -1,0 +1,75 @@
+using MelvoVan.Core.CMFs;
+using Xunit;
+
+namespace MelvoVan.Core.Tests
+{
+    public class CMFSiteTests
+    {
+        // A site as AddSegment makes it, with the observed counts entered on its tab and, when
+        // given, a user-defined first countermeasure.
+        static CMFSite Site(double fi, double pdo, double cmf1 = NumberExtensions.EMPTY)
+        {
+            var site = new CMFSite(true);
+            site.Observed_FI = fi;
+            site.Observed_PDO = pdo;
+            if (cmf1.HasValue())
+            {
+                site.CMF1SelectedType = CMF_Types.Custom;
+                site.CMF1.CMF_Total = cmf1;
+            }
+            return site;
+        }
+
+        [Fact]
+        public void UserDefinedFactorWithStandardErrorEstimatesCrashes()
+        {
+            var site = Site(3, 7);
+            site.CMF1SelectedType = CMF_Types.Custom;
+            site.CMF1.StandardError_Total = 0.1;
+            site.CMF1.CMF_Total = 0.8;
+            // (3 + 7) * 0.8 = 8; bounds 10 * (0.8 - 2 * 0.1) = 6 and 10 * (0.8 + 2 * 0.1) = 10
+            Assert.Equal(8, site.CMF1.TotalCrashes, 6);
+            Assert.Equal(6, site.CMF1.TotalCrashesLB, 6);
+        }
+
+        [Fact]
+        public void ResetCountermeasureUpdatesCombinedTotal()
+        {
+            var site = Site(3, 7, 0.9);
+            site.CMF2SelectedType = CMF_Types.Custom;
+            site.CMF2.CMF_Total = 0.8;
+            site.CMF2SelectedType = null; // ResetCMF("2")
+            // 10 * 0.9 = 9, no longer 10 * 0.9 * 0.8 = 7.2
+            Assert.Equal(9, site.CombinedTotalCrashes, 6);
+        }
+
+        [Fact]
+        public void AdditionalYearInheritsFactorsAndKeepsItsOwnCounts()
+        {
+            var parent = Site(3, 7, 0.8);
+            parent.CMF2SelectedType = CMF_Types.Roadside_Hazard_Rating;
+            var rhr = (CMF_RoadsideHazardRating)parent.CMF2;
+            rhr.ERHR = 3;
+            rhr.PRHR = 5;
+            var year = Site(5, 15);
+            year.IsChild = true;
+            year.Parent = parent.ID;
+            year.InheritFromParent(parent); // SelectedIndex on the additional year
+            // user-defined factor: (5 + 15) * 0.8 = 16
+            Assert.Equal(16, year.CMF1.TotalCrashes, 6);
+            // hazard rating 3 -> 5: exp(0.0668 * (5 - 3)) = exp(0.1336) = 1.142935; 20 * 1.142935 = 22.859
+            Assert.Equal(22.859, year.CMF2.TotalCrashes, 3);
+        }
+
+        [Fact]
+        public void DuplicateUpdatesItsOwnCombinedTotal()
+        {
+            var site = Site(3, 7, 0.8);
+            var copy = (CMFSite)site.Duplicate();
+            copy.CMF1.CMF_Total = 0.5;
+            // copy 10 * 0.5 = 5; the original keeps 10 * 0.8 = 8
+            Assert.Equal(5, copy.CombinedTotalCrashes, 6);
+            Assert.Equal(8, site.CombinedTotalCrashes, 6);
+        }
+    }
+}
