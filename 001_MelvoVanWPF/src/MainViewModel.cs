@@ -782,11 +782,11 @@ namespace MelvoVanWPF
                 OnPropertyChanged("SelectedIndex");
             }
 
-            // The analysis is removed from the file on disk, not from the in-memory
-            // Project.Analyses, which is why ByID can still find it for the tree view on the next
-            // line.
+            // The analysis is removed from the file on disk, from the tree view (ByID still finds
+            // it there) and then from the in-memory Project.Analyses, which Save Project As writes.
             DeleteAnalysis(id);
             ProjectTreeviewModel[0].RemoveAnalysisName(Project.Analyses.ByID(id));
+            Project.Analyses.RemoveByID(id);
 
             Mouse.OverrideCursor = null;
         }
@@ -874,10 +874,13 @@ namespace MelvoVanWPF
                 SelectedAnalysis.SetAllIsDirtyHandlers(false);
             }
             // An analysis that was never loaded from or saved to the file is also removed from the
-            // tree view when its tab closes. Analyses in the file stay listed because they are
-            // still in the project file.
+            // tree view and the in-memory project when its tab closes. Analyses in the file stay
+            // listed because they are still in the project file.
             if(!SelectedAnalysis.Analysis.FromStore)
+            {
                 ProjectTreeviewModel[0].RemoveAnalysisName(SelectedAnalysis.Analysis);
+                Project.Analyses.RemoveByID(SelectedAnalysis.Analysis.ID);
+            }
 
             int index = this.SelectedIndex;
             AnalysesTabs.RemoveAt(SelectedIndex);
