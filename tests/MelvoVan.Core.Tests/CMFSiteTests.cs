@@ -62,6 +62,23 @@ namespace MelvoVan.Core.Tests
         }
 
         [Fact]
+        public void OverriddenHorizontalCurveKeepsTheUserFactor()
+        {
+            var site = Site(3, 7);
+            site.CMF1SelectedType = CMF_Types.Horizontal_Curve;
+            var curve = (CMF_HorizontalCurve)site.CMF1;
+            curve.ER = 1000;
+            curve.ELc = 0.2;
+            curve.PR = 2000;
+            curve.PLc = 0.2;
+            site.OverrideCMF1 = true;
+            site.CMF1.CMF_Total = 0.5;
+            // 10 * 0.5 = 5, not the curve's (0.31 + 0.0401) / (0.31 + 0.0802) = 0.897 -> 8.97
+            Assert.Equal(5, site.CMF1.TotalCrashes, 6);
+            Assert.Equal(5, site.CombinedTotalCrashes, 6);
+        }
+
+        [Fact]
         public void DuplicateUpdatesItsOwnCombinedTotal()
         {
             var site = Site(3, 7, 0.8);

@@ -253,7 +253,7 @@ namespace MelvoVan.Core.CMFs
             this.TotalCrashes = -666;
 
             // Calculate the CMF values
-            Calc_CMF();
+            if(IsCustom == false) Calc_CMF();
             // This runs after Calc_CMF so the total uses the CMF just computed.
             Calc_TotalCrashes();
         }
