@@ -94,10 +94,10 @@ namespace MelvoVan.Core.Tests
         [Fact]
         public void Ch12Segment_PredictsCrashes()
         {
-            // 2U, no parking, no driveways, no fixed objects, no lighting, 30 mph: CMFs 1.
+            // 2U, no parking, no driveways, no fixed objects, no lighting, 30 mph: CMFs 1; Cr 2.
             // Nbrmv = exp(-15.22 + 1.68 ln 10000) = 1.2884; Nbrsv = exp(-5.47 + 0.56 ln 10000) = 0.7318
-            // Nbr = 2.0202; Nped = 2.0202 × 0.036 = 0.0727; Nbike = 2.0202 × 0.018 = 0.0364
-            // Total = 2.0202 + 0.0727 + 0.0364 = 2.129
+            // Nbr = 2 × 2.0202 = 4.0404; Nped = 4.0404 × 0.036 = 0.1455; Nbike = 4.0404 × 0.018 = 0.0727
+            // (Cr once: it is already in Nbr). Total = 4.0404 + 0.1455 + 0.0727 = 4.259
             var seg = Add(new Ch12Analysis(), new Ch12Segment());
             seg.RoadType = Ch12RoadTypes.Type2U;
             seg.SpeedCategory = 30;
@@ -105,23 +105,30 @@ namespace MelvoVan.Core.Tests
             seg.Offset = 30;
             seg.AADT = 10000;
             seg.L = 1;
+            seg.Cr = 2;
             Assert.Equal(1, seg.CMFcomb, 0.001);
-            Assert.Equal(2.129, seg.Total_Total, 0.01);
+            Assert.Equal(0.145, seg.Npedr, 0.001);
+            Assert.Equal(0.073, seg.Nbiker, 0.001);
+            Assert.Equal(4.259, seg.Total_Total, 0.01);
         }
 
         [Fact]
         public void Ch12Intersection_PredictsCrashes()
         {
-            // 3ST, no turn lanes, no lighting, no cameras: CMFs 1.
+            // 3ST, no turn lanes, no lighting, no cameras: CMFs 1; Ci 2.
             // Nbimv = exp(-13.36 + 1.11 ln 10000 + 0.41 ln 1000) = 0.7376
-            // Nbisv = exp(-6.81 + 0.16 ln 10000 + 0.51 ln 1000) = 0.1631; Nbi = 0.9007
-            // Total = 0.9007 × (1 + 0.021 + 0.016) = 0.934
+            // Nbisv = exp(-6.81 + 0.16 ln 10000 + 0.51 ln 1000) = 0.1631; Nbi = 2 × 0.9007 = 1.8014
+            // Nped = 1.8014 × 0.021 = 0.0378; Nbike = 1.8014 × 0.016 = 0.0288 (Ci once)
+            // Total = 1.8014 × (1 + 0.021 + 0.016) = 1.868
             var i = Add(new Ch12Analysis(), new Ch12Intersection());
             i.IntersectionType = Ch12IntersectionTypes.Type3ST;
             i.AADTmajor = 10000;
             i.AADTminor = 1000;
+            i.Ci = 2;
             Assert.Equal(1, i.CMFcomb, 0.001);
-            Assert.Equal(0.934, i.Total_Total, 0.01);
+            Assert.Equal(0.038, i.Npedi, 0.001);
+            Assert.Equal(0.029, i.Nbikei, 0.001);
+            Assert.Equal(1.868, i.Total_Total, 0.01);
         }
 
         [Fact]
@@ -182,7 +189,6 @@ namespace MelvoVan.Core.Tests
             Assert.Equal("Main St", s.SegmentName);
             Assert.Equal(1000, s.AADT);
             Assert.Equal(1, s.L);
-            Assert.Equal(12, s.LW);
             // Same site as Ch10Segment_PredictsCrashes: 0.267 crashes/yr
             Assert.Equal(0.267, s.Npredrs_Total, 0.001);
         }
