@@ -168,6 +168,51 @@ namespace MelvoVan.Core.Tests
         }
 
         [Fact]
+        public void SiteAndAnalysisSummaries()
+        {
+            // Two segments of two years each. A (1000, 1 mi): 0.267 = FI 0.086 + PDO 0.181; its
+            // second year, AADT 2000: 2000 × 1 × 365 × 10^-6 × e^-0.312 = 0.534, FI 0.534 × 0.321 = 0.171.
+            // A: 0.267 + 0.534 = 0.801 (FI 0.086 + 0.171 = 0.257), per year 0.801 / 2 = 0.4005.
+            // B (5000, 2 mi, second year takes the parent's AADT): 2 × 2.672 = 5.344.
+            // Analysis: 0.801 + 5.344 = 6.145, per year 6.145 / 2 = 3.0725.
+            var analysis = new Ch10Analysis();
+            var a = new Ch10Segment { AADT = 1000, L = 1 };
+            var b = new Ch10Segment { AADT = 5000, L = 2 };
+            SummaryTests.TwoYears(analysis, a, new Ch10Segment { AADT = 2000 });
+            SummaryTests.TwoYears(analysis, b, new Ch10Segment());
+
+            var rows = analysis.GetSiteSummary(a.ID);
+            Assert.Equal(0.801, rows[0].PredictedCrashes.Item3, 0.001);
+            Assert.Equal(0.257, rows[0].PredictedCrashes.Item1, 0.001);
+            Assert.Equal(0.4005, rows[1].PredictedCrashes.Item3, 0.001);
+            Assert.Equal(0.534, rows[3].PredictedCrashes.Item3, 0.001);
+            rows = analysis.GetAnalysisSummary();
+            Assert.Equal(6.145, rows[0].PredictedCrashes.Item3, 0.002);
+            Assert.Equal(3.0725, rows[1].PredictedCrashes.Item3, 0.001);
+        }
+
+        [Fact]
+        public void ProjectAndAnalysis_XmlRoundTrip()
+        {
+            var project = new Project { Name = "p.hsmx" };
+            var analysis = new Ch10Analysis { AnalysisName = "A1" };
+            project.AddAnalysis(analysis);
+            var seg = new Ch10Segment { AADT = 1000, L = 1, LW = 10 };
+            SummaryTests.TwoYears(analysis, seg, new Ch10Segment { AADT = 2000 });
+
+            var a = (Ch10Analysis)project.ToXDocument().ToProject().Analyses.Single();
+            a = a.ToXDocument().ToAnalysis<Ch10Analysis>();
+            Assert.Equal("A1", a.AnalysisName);
+            var s = (Ch10Segment)a.Sites[0];
+            // 10-ft lanes at 1000: 1.02 + 1.75e-4 × 600 = 1.125; CMF1r = 0.125 × 0.574 + 1 = 1.07
+            // 0.267 × 1.07 = 0.286
+            Assert.Equal(10, s.LW);
+            Assert.Equal(0.286, s.Npredrs_Total, 0.001);
+            Assert.Equal(s.ID, a.Sites[1].Parent);
+            Assert.Equal(2000, ((Ch10Segment)a.Sites[1]).AADT);
+        }
+
+        [Fact]
         public void Project_ProtobufRoundTrip_KeepsSiteInputsAndResults()
         {
             var project = new Project { Name = "p.hsmx" };

@@ -9,7 +9,7 @@ namespace MelvoVan.Core.Tests
     public class SummaryTests
     {
         // AddSegment / AddIntersection with two analysis years.
-        static AnalysisBase TwoYears(AnalysisBase analysis, SiteBase parent, SiteBase year)
+        internal static AnalysisBase TwoYears(AnalysisBase analysis, SiteBase parent, SiteBase year)
         {
             year.IsChild = true;
             year.Parent = parent.ID;
