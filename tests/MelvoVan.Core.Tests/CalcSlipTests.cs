@@ -53,6 +53,9 @@ namespace MelvoVan.Core.Tests
         // 5-ft, AADT 1000: (1.02 + 0.00008125 × 600 + 1) / 2 = 1.0344; paved 5-ft 1.00:
         // (1.0344 - 1) × 0.27 + 1 = 1.009 → 1.01
         [InlineData(5, 1000, 1.01)]
+        // 5-ft, AADT 10000: the 4-ft and 6-ft values above 2000 are 1.15 and 1.00, (1.15 + 1.00) / 2 = 1.075;
+        // (1.075 - 1) × 0.27 + 1 = 1.020 → 1.02
+        [InlineData(5, 10000, 1.02)]
         public void Ch11Segment_UndividedShoulderFactor(int sw, long aadt, double cmf2ru)
         {
             var seg = JobTests.Add(new Ch11Analysis(), new Ch11Segment());

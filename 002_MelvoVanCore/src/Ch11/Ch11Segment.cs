@@ -2154,9 +2154,9 @@ namespace MelvoVan.Core.Ch11
                 }
                 else
                 {
-                    // Odd widths average the two neighbouring even widths. Both neighbours go
-                    // through the interpolated AADT formula whatever the AADT is. Example: SW 3
-                    // weights width 2 and width 4 by 0.5 each.
+                    // Odd widths average the two neighbouring even widths, each taken as an even
+                    // width is (the table outside AADT 400 to 2000). Example: SW 3 weights width
+                    // 2 and width 4 by 0.5 each.
                     var smallerSW = SW - 1;
                     var largerSW = SW + 1;
 
@@ -2174,10 +2174,13 @@ namespace MelvoVan.Core.Ch11
         }
 
         /// <summary>
-        /// Linear-in-AADT shoulder-width factor for even widths 0 to 8. Any other width returns 0.
+        /// Linear-in-AADT shoulder-width factor for even widths 0 to 8, the table value outside AADT
+        /// 400 to 2000. Any other width returns 0.
         /// </summary>
         private double Calc_CMFWRA_Interpolated(int sw)
         {
+            if (AADT < 400 || AADT > 2000)
+                return this.CMFWRATable[AADT < 400 ? 400 : 2000, sw];
             var resultCMFWRA = 0.0;
 
             switch (sw)
