@@ -622,7 +622,8 @@ namespace MelvoVan.Core {
       details.Insert( 3, new SiteSummaryDetail( Guid.Empty, "Total Crashes with Countermeasure 1, 2 & 3", PerYear( listTotalPred123, yearsCounted ) ) {
         IsTotal         = true,
         SiteNo          = 0,
-        SpaceBelow      = true
+        SpaceBelow      = true,
+        IsCombinedTotal = true
       } );
 
       return details;

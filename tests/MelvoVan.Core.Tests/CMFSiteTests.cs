@@ -62,7 +62,7 @@ namespace MelvoVan.Core.Tests
         }
 
         [Fact]
-        public void OverriddenHorizontalCurveKeepsTheUserFactor()
+        public void OverriddenHorizontalCurveKeepsTheUserFactorInEveryYear()
         {
             var site = Site(3, 7);
             site.CMF1SelectedType = CMF_Types.Horizontal_Curve;
@@ -76,6 +76,15 @@ namespace MelvoVan.Core.Tests
             // 10 * 0.5 = 5, not the curve's (0.31 + 0.0401) / (0.31 + 0.0802) = 0.897 -> 8.97
             Assert.Equal(5, site.CMF1.TotalCrashes, 6);
             Assert.Equal(5, site.CombinedTotalCrashes, 6);
+            var year = Site(4, 16);
+            year.IsChild = true;
+            year.Parent = site.ID;
+            // first and later selections of the additional year's tab: 20 * 0.5 = 10, not 20 * 0.897
+            year.InheritFromParent(site);
+            Assert.Equal(10, year.CMF1.TotalCrashes, 6);
+            Assert.True(year.OverrideCMF1);
+            year.InheritFromParent(site);
+            Assert.Equal(10, year.CMF1.TotalCrashes, 6);
         }
 
         [Fact]

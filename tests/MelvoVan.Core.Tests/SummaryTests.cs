@@ -39,6 +39,7 @@ namespace MelvoVan.Core.Tests
             rows = analysis.GetAnalysisSummary();
             Assert.Equal(8 / 3.0, rows[0].PredictedCrashes.Item3, 6);
             Assert.Equal(8 / 3.0, rows[3].PredictedCrashes.Item1, 6);
+            Assert.True(rows[3].IsCombinedTotal); // shown under the crashes column, not "Lower bound"
         }
 
         [Fact]

@@ -72,9 +72,6 @@ namespace MelvoVan.Core.CMFs
                 var cmfParent = (CMFSite)parent;
                 _SegmentName = cmfParent.SegmentName;
                 IsSegment = cmfParent.IsSegment;
-                _OverrideCMF1 = cmfParent.OverrideCMF1;
-                _OverrideCMF2 = cmfParent._OverrideCMF2;
-                _OverrideCMF3 = cmfParent._OverrideCMF3;
                 // Observed counts already on this child are kept. Only counts with no value are
                 // taken from the parent.
                 if (!_Observed_FI.HasValue())
@@ -90,19 +87,22 @@ namespace MelvoVan.Core.CMFs
                     _Observed_Total = cmfParent._Observed_Total;
                 }
                 // Assigning the selected types through their setters replaces this child's factors
-                // whenever the type differs from the parent's. That also resets the override flags
-                // just copied above.
+                // whenever the type differs from the parent's. That also resets the override flags,
+                // so the parent's flags are copied after them.
                 CMF1SelectedType = cmfParent.CMF1SelectedType;
                 CMF2SelectedType = cmfParent.CMF2SelectedType;
                 CMF3SelectedType = cmfParent.CMF3SelectedType;
+                _OverrideCMF1 = cmfParent.OverrideCMF1;
+                _OverrideCMF2 = cmfParent._OverrideCMF2;
+                _OverrideCMF3 = cmfParent._OverrideCMF3;
                 UsePartC = cmfParent.UsePartC;
                 IsOverrideCMF1Enabled = cmfParent.IsOverrideCMF1Enabled;
                 IsOverrideCMF2Enabled = cmfParent.IsOverrideCMF2Enabled;
                 IsOverrideCMF3Enabled = cmfParent.IsOverrideCMF3Enabled;
 
-                // Factors that survive the assignments above pull their own values from the
-                // matching parent factor, then take this year's observed counts. The parent factor
-                // may be null here.
+                // Factors that survive the assignments above pull their own values, override state
+                // and entered factors from the matching parent factor, then take this year's
+                // observed counts. The parent factor may be null here.
                 if (CMF1 != null)
                 {
                     CMF1.InheritFromParent(cmfParent.CMF1);

@@ -162,8 +162,8 @@ namespace MelvoVan.Core.CMFs
         }
         
         /// <summary>
-        /// A user-defined factor takes its factors, standard errors and name from the parent's
-        /// factor. Derived classes copy their own inputs instead.
+        /// A factor takes its override state, factors, standard errors and name from the parent's
+        /// factor. Derived classes run this first, then copy their own inputs.
         /// </summary>
         public virtual void InheritFromParent(CMFSiteBase parent)
         {

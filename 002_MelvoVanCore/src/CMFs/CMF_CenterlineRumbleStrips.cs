@@ -45,6 +45,7 @@ namespace MelvoVan.Core.CMFs
     {
       if (site != null)
       {
+        base.InheritFromParent(site);
         // A site of another type makes source null, and the next line then throws a
         // NullReferenceException.
         var source = site as CMF_CenterlineRumbleStrips;

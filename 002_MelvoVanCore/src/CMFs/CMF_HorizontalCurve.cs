@@ -60,6 +60,7 @@ namespace MelvoVan.Core.CMFs
         public override void InheritFromParent(CMFSiteBase site)
         {
             if(site != null) {
+                base.InheritFromParent(site);
                 CMF_HorizontalCurve r = site as CMF_HorizontalCurve;
                 this._FacilityType = r.FacilityType;
                 this._ER = r.ER;

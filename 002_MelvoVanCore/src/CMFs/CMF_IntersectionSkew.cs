@@ -46,6 +46,7 @@ namespace MelvoVan.Core.CMFs
         {
             if (site == null)
                 return;
+            base.InheritFromParent(site);
 
             var cmf = site as CMF_IntersectionSkew;
 

@@ -35,6 +35,7 @@ namespace MelvoVan.Core.CMFs
         {
             if (site != null)
             {
+                base.InheritFromParent(site);
                 CMF_LaneWidth site1 = site as CMF_LaneWidth;
 
                 this._FacilityType = site1.FacilityType;

@@ -41,6 +41,7 @@ namespace MelvoVan.Core.CMFs
         {
             if (site == null)
                 return;
+            base.InheritFromParent(site);
 
             var cmfsite = site as CMF_Lighting;
             // Fields are copied directly, bypassing the setters, so no range checks run, _Errors

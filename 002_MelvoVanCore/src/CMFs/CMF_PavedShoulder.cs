@@ -83,7 +83,7 @@ namespace MelvoVan.Core.CMFs
         /// or validation run. The parent's AADT is taken only when this site has none.
         /// Recalculation then happens once at the end.
         /// </summary>
-        public override void InheritFromParent(CMFSiteBase site) { if (site != null) { CMF_PavedShoulder csite = site as CMF_PavedShoulder; _FacilityType = csite.FacilityType; _PropSW = csite.PropSW; _ERSW = csite.ERSW; _PRSW = csite.PRSW; _ELSW = csite.ELSW; _PLSW = csite.PLSW; if (!_AADT.HasValue()) _AADT = csite.AADT; _Observed_FI = csite.Observed_FI; _Observed_PDO = csite.Observed_PDO; _Observed_Total = csite.Observed_Total; Calc(); } }
+        public override void InheritFromParent(CMFSiteBase site) { if (site != null) { base.InheritFromParent(site); CMF_PavedShoulder csite = site as CMF_PavedShoulder; _FacilityType = csite.FacilityType; _PropSW = csite.PropSW; _ERSW = csite.ERSW; _PRSW = csite.PRSW; _ELSW = csite.ELSW; _PLSW = csite.PLSW; if (!_AADT.HasValue()) _AADT = csite.AADT; _Observed_FI = csite.Observed_FI; _Observed_PDO = csite.Observed_PDO; _Observed_Total = csite.Observed_Total; Calc(); } }
 
         protected void Calc_CMF_SP()
         {

@@ -56,6 +56,7 @@ namespace MelvoVan.Core.CMFs
         public override void InheritFromParent(CMFSiteBase site)
         {
             if(site != null) {
+                base.InheritFromParent(site);
                 CMF_RoadsideHazardRating r = site as CMF_RoadsideHazardRating;
                 this._FacilityType = r.FacilityType;
                 this._ERHR = r.ERHR;

@@ -53,6 +53,7 @@ namespace MelvoVan.Core.CMFs
         {
             if (site != null)
             {
+                base.InheritFromParent(site);
                 var other = site as CMF_ShoulderRumbleStrips;
 
                 // Values go into the backing fields so the setters' validation and recalculation

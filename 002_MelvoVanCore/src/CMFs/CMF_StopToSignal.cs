@@ -73,6 +73,7 @@ namespace MelvoVan.Core.CMFs
         {
             if (site != null)
             {
+                base.InheritFromParent(site);
                 CMF_StopToSignal ss = site as CMF_StopToSignal;
                 // Assigns the backing fields directly, so the setters' range checks, proportion
                 // lookups and change notifications are skipped until Calc runs.

@@ -34,6 +34,7 @@ namespace MelvoVan.Core.CMFs
 		{
 			if (site != null)
 			{
+				base.InheritFromParent(site);
 				var temp = site as CMF_VerticalGrade;
 				_CrashType = temp.CrashType;
 				_PropSVROR = temp.PropSVROR;
