@@ -405,7 +405,7 @@ namespace MelvoVanWPF
             {
                 this.IsDirty = true;
                 if (this.Analysis.PerformSiteEB)
-                    this.Analysis.CalcNexpected(this.SelectedSite.ID);
+                    this.Analysis.CalcNexpected(this.SelectedSite.IsChild ? this.SelectedSite.Parent : this.SelectedSite.ID);
                 if (this.Analysis.PerformAnalysisEB)
                     this.Analysis.CalcNexpected();
             }
@@ -473,7 +473,9 @@ namespace MelvoVanWPF
                     {
                         // The segment or intersection kind comes from the source type name.
                         // Observed values are the EB expected per-year counts when the source ran
-                        // site EB, otherwise the total predicted crashes.
+                        // site EB, otherwise the total predicted crashes. They are computed as
+                        // selecting the site's tabs computes them.
+                        partCAnalysis.CalcNexpected(pSite.ID);
                         CMFs.CMFSite rootSite = new CMFs.CMFSite(pSite.GetType().Name.Contains("Segment"))
                         {
                             UsePartC = this.UsePartC,
@@ -493,6 +495,7 @@ namespace MelvoVanWPF
                         {
                             // Children take their kind from the parent pSite, so every year of a
                             // site stays the same kind.
+                            siteBase.InheritFromParent(pSite);
                             CMFs.CMFSite child = new CMFs.CMFSite(pSite.GetType().Name.Contains("Segment"))
                             {
                                 Parent = rootSite.ID,
