@@ -117,7 +117,7 @@ namespace MelvoVanWPF.Common
                     sb.AppendLine("<StackPanel Grid.Row=\"0\" Grid.Column=\"0\">");
                     // The order of these checks fixes the order of sections in the output. Each
                     // name suffix is written at most once, except "Signalized", which writes the
-                    // first and last matching panels.
+                    // first and, where there are two or more, the last matching panel.
                     if (panels.Any(p => p.Key.EndsWith("Main")))
                     {
                         CreateGrid(sb, panels.FirstOrDefault(p => p.Key.EndsWith("Main")));
@@ -125,7 +125,10 @@ namespace MelvoVanWPF.Common
                     if (panels.Any(p => p.Key.EndsWith("Signalized", StringComparison.OrdinalIgnoreCase)))
                     {
                         CreateGrid(sb, panels.FirstOrDefault(p => p.Key.EndsWith("Signalized", StringComparison.OrdinalIgnoreCase)));
-                        CreateGrid(sb, panels.LastOrDefault(p => p.Key.EndsWith("Signalized", StringComparison.OrdinalIgnoreCase)));
+                        if (panels.Count(p => p.Key.EndsWith("Signalized", StringComparison.OrdinalIgnoreCase)) > 1)
+                        {
+                            CreateGrid(sb, panels.LastOrDefault(p => p.Key.EndsWith("Signalized", StringComparison.OrdinalIgnoreCase)));
+                        }
                     }
                     if (panels.Any(p => p.Key.EndsWith("EB")))
                     {
@@ -143,13 +146,13 @@ namespace MelvoVanWPF.Common
                     if (panels.Any(p => p.Key.EndsWith("Distribution")))
                     {
                         CreateGrid(sb, panels.FirstOrDefault(p => p.Key.EndsWith("Distribution")));
-                        // The "Distribution" panel ends the right column and closes the outer grid
-                        // and border. Panels written after it stack below the bordered two-column
-                        // area.
-                        sb.AppendLine("</StackPanel>");
-                        sb.AppendLine("</Grid>");
-                        sb.AppendLine("</Border>");
                     }
+                    // The "Distribution" panel, where there is one, ends the right column; the
+                    // outer grid and border close here. Panels written after it stack below the
+                    // bordered two-column area.
+                    sb.AppendLine("</StackPanel>");
+                    sb.AppendLine("</Grid>");
+                    sb.AppendLine("</Border>");
                     if (panels.Any(p => p.Key.EndsWith("Local")))
                     {
                         CreateGrid(sb, panels.FirstOrDefault(p => p.Key.EndsWith("Local")));
