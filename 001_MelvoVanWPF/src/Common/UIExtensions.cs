@@ -75,6 +75,7 @@ namespace MelvoVanWPF.Common
                 decimalPlacesToShow = fmt.Substring(fmt.IndexOf(".", StringComparison.Ordinal) + 1).Length;
             }
 
+            tb.SetBinding(TextBox.TextProperty, binding);
             if (forcePercent)
             {
                 tb.Text =
@@ -107,12 +108,11 @@ namespace MelvoVanWPF.Common
                         .ResolvedSource.GetType().GetProperty(resourceInstanceName)
                         .SetValue(tb.GetBindingExpression(TextBox.TextProperty).ResolvedSource, val, null);
 
-                    ((TextBox)sender).Text = val.ToString(fmt) + "%";
+                    ((TextBox)sender).Text = (val * 100).ToString(fmt) + "%";
                     ((TextBox)sender).CaretIndex = ((TextBox)sender).Text.Length - 1;
                     // have to do this or it jumps to end, likely something to do with me manually setting the value, which I have to since I'm showing the "%"
                 };
             }
-            tb.SetBinding(TextBox.TextProperty, binding);
             // The common check runs first with the decimal-place count worked out above. Sign
             // handling then receives its result.
             tb.PreviewTextInput += (sender, e) =>
