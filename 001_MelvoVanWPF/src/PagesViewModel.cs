@@ -335,13 +335,13 @@ namespace MelvoVanWPF
                 parent.Order = order++;
                 this.SiteTabs.Add(parentSite);
                 List<SiteBase> childSites = this.Analysis.Sites.ChildrenOf(parentSite).InOrder().ToList();
+                childOrder = 0;
 
                 foreach (var child in childSites)
                 {
                     var childSite = child;
-                    // childOrder is not reset per parent, so children get one running sequence
-                    // across all parents; InOrder on children still sorts correctly within each
-                    // parent.
+                    // childOrder is reset per parent, so each parent's children are numbered
+                    // from zero in year order.
                     child.Order = childOrder++;
                     this.SiteTabs.Add(childSite);
                 }
