@@ -58,6 +58,9 @@ namespace MelvoVan.Core.CMFs
             CMF1SelectedType = site.CMF1SelectedType;
             CMF2SelectedType = site.CMF2SelectedType;
             CMF3SelectedType = site.CMF3SelectedType;
+            OverrideCMF1 = site.OverrideCMF1;
+            OverrideCMF2 = site.OverrideCMF2;
+            OverrideCMF3 = site.OverrideCMF3;
             UsePartC = site.UsePartC;
             IsOverrideCMF1Enabled = site.IsOverrideCMF1Enabled;
             IsOverrideCMF2Enabled = site.IsOverrideCMF2Enabled;
