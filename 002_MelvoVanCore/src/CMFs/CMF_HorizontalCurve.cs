@@ -205,7 +205,8 @@ namespace MelvoVan.Core.CMFs
             if(FacilityType != null && (CMF_FacilityType)FacilityType == CMF_FacilityType.RuralTwoLaneRoadway) {
                 // Each factor is (1.55*Lc + 80.2/R - 0.012*S) / (1.55*Lc), with S equal to 1 when
                 // a spiral is present.
-                if(ER.HasValue() && ELc.HasValue() && PR.HasValue() && PLc.HasValue()) {
+                if(ER.HasValue() && ELc.HasValue() && PR.HasValue() && PLc.HasValue()
+                    && ER > 0 && ELc > 0 && PR > 0 && PLc > 0) {
                     //D.1.1.15.2.2
                     Double CRFA = ((1.55 * ELc) + (80.2 / ER) - (0.012 * (ES ? 1 : 0))) / (1.55 * ELc);
                     Double CRFR = ((1.55 * PLc) + (80.2 / PR) - (0.012 * (PS ? 1 : 0))) / (1.55 * PLc);
