@@ -44,6 +44,21 @@ namespace MelvoVan.Core.Tests
         }
 
         [Fact]
+        public void LightingClearsCrashesThatNoLongerApply()
+        {
+            var site = Site(30, 70);
+            site.CMF1SelectedType = CMF_Types.Lighting;
+            var lighting = (CMF_Lighting)site.CMF1;
+            lighting.FacilityType = CMF_Lighting_FacilityType.RuralTwoLaneRoadway;
+            // 100 * 0.382 * 0.72 = 27.504 FI crashes
+            Assert.Equal(27.504, lighting.FICrashes, 3);
+            // freeways have no night-time proportions, so no FI or PDO estimate
+            lighting.FacilityType = CMF_Lighting_FacilityType.Freeway;
+            Assert.False(lighting.FICrashes.HasValue());
+            Assert.False(lighting.PDOCrashes.HasValue());
+        }
+
+        [Fact]
         public void AdditionalYearInheritsFactorsAndKeepsItsOwnCounts()
         {
             var parent = Site(3, 7, 0.8);

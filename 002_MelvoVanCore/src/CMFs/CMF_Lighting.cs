@@ -319,10 +319,12 @@ namespace MelvoVan.Core.CMFs
             // previous results stay in place.
             this.FICrashesLB = -666;
             this.FICrashesUB = -666;
+            this.FICrashes = -666;
             this.SPCrashes = -666;
 
             this.PDOCrashesLB = -666;
             this.PDOCrashesUB = -666;
+            this.PDOCrashes = -666;
             this.TotalCrashes = -666;
 
             //Calculate all custom values, if needed
