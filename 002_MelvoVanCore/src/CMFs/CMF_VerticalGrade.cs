@@ -232,6 +232,7 @@ namespace MelvoVan.Core.CMFs
 			}
 			SPCrashesLB = NumberExtensions.EMPTY;
 			SPCrashesUB = NumberExtensions.EMPTY;
+			SPCrashes = NumberExtensions.EMPTY;
 			TotalCrashes = NumberExtensions.EMPTY;
 
 			if (!IsCustom)
