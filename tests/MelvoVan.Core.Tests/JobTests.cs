@@ -56,6 +56,11 @@ namespace MelvoVan.Core.Tests
             i.AADTminor = 1000;
             Assert.Equal(1.868, i.Npredint_Total, 0.002);
             Assert.Equal(0.775, i.Npredint_FI, 0.002);
+
+            // 4ST, same volumes: Nspf = exp(-8.56 + 0.60 ln 8000 + 0.61 ln 1000)
+            // = exp(-8.56 + 5.3923 + 4.2137) = exp(1.0460) = 2.846
+            i.IntersectionType = Ch10IntersectionTypes.Type4ST;
+            Assert.Equal(2.846, i.Npredint_Total, 0.002);
         }
 
         [Fact]

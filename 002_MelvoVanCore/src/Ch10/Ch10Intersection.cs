@@ -1942,9 +1942,9 @@ namespace MelvoVan.Core.Ch10
                 }
                 else if (IntersectionType == Ch10IntersectionTypes.Type4ST)
                 {
-                    // The same volumes give -8.59 + 0.6 × 8.987 + 0.61 × 6.908 = 1.016, and
-                    // exp(1.016) = 2.762.
-                    Nspfint_Total = Math.Exp(-8.59 + 0.6 * Math.Log(AADTmajor) + 0.61 * Math.Log(AADTminor));
+                    // The same volumes give -8.56 + 0.6 × 8.987 + 0.61 × 6.908 = 1.046, and
+                    // exp(1.046) = 2.846.
+                    Nspfint_Total = Math.Exp(-8.56 + 0.6 * Math.Log(AADTmajor) + 0.61 * Math.Log(AADTminor));
 
                 }
                 else if (IntersectionType == Ch10IntersectionTypes.Type4SG)
