@@ -465,8 +465,10 @@ namespace MelvoVan.Core.CMFs
             CMFUB = -666d;
             SPCrashesLB = -666d;
             SPCrashesUB = -666d;
+            SPCrashes = -666d;
             TotalCrashesLB = -666d;
             TotalCrashesUB = -666d;
+            TotalCrashes = -666d;
 
             // Custom factors skip the built-in table and rely on base.Calc; the factors reset
             // above are kept when custom, so user-entered values survive.
