@@ -6,7 +6,7 @@ using Xunit;
 namespace MelvoVan.Core.Tests
 {
     /// <summary>
-    /// Calculation slips (issue 7, items 1-7); each test failed before its mend.
+    /// Calculation slips; each test failed before its mend.
     /// </summary>
     public class CalcSlipTests
     {
