@@ -78,8 +78,8 @@ namespace MelvoVan.Core.CMFs
             // underscore and whose type is double, int or long is set to -666, converted to the
             // field's type. Because GetType() is used, fields declared in derived classes are
             // included, but only those whose declared type exactly matches one of the three.
-            System.Collections.Generic.IEnumerable<FieldInfo> doubleFields = (GetType().GetFields(BindingFlags.NonPublic | BindingFlags.Instance)).Where(f => f.Name.StartsWith("_") && (f.FieldType == typeof(double) || f.FieldType == typeof(int) || f.FieldType == typeof(long)));
-            foreach (var item in doubleFields)
+            System.Collections.Generic.IEnumerable<FieldInfo> numericFields = (GetType().GetFields(BindingFlags.NonPublic | BindingFlags.Instance)).Where(f => f.Name.StartsWith("_") && (f.FieldType == typeof(double) || f.FieldType == typeof(int) || f.FieldType == typeof(long)));
+            foreach (var item in numericFields)
             {
                 item.SetValue(this, Convert.ChangeType(-666d, item.FieldType));
             }

@@ -61,17 +61,17 @@ namespace MelvoVan.Core.CMFs
         {
             if(site != null) {
                 base.InheritFromParent(site);
-                CMF_HorizontalCurve r = site as CMF_HorizontalCurve;
-                this._FacilityType = r.FacilityType;
-                this._ER = r.ER;
-                this._ELc = r.ELc;
-                this._ES = r.ES;
-                this._PR = r.PR;
-                this._PLc = r.PLc;
-                this._PS = r.PS;
-                this._Observed_FI = r.Observed_FI;
-                this._Observed_PDO = r.Observed_PDO;
-                this._Observed_Total = r.Observed_Total;
+                CMF_HorizontalCurve source = site as CMF_HorizontalCurve;
+                this._FacilityType = source.FacilityType;
+                this._ER = source.ER;
+                this._ELc = source.ELc;
+                this._ES = source.ES;
+                this._PR = source.PR;
+                this._PLc = source.PLc;
+                this._PS = source.PS;
+                this._Observed_FI = source.Observed_FI;
+                this._Observed_PDO = source.Observed_PDO;
+                this._Observed_Total = source.Observed_Total;
                 Calc();
             }
         }

@@ -36,23 +36,23 @@ namespace MelvoVan.Core.CMFs
             if (site != null)
             {
                 base.InheritFromParent(site);
-                CMF_LaneWidth site1 = site as CMF_LaneWidth;
+                CMF_LaneWidth source = site as CMF_LaneWidth;
 
-                this._FacilityType = site1.FacilityType;
-                this._PropLW = site1.PropLW;
-                this._ERLW = site1.ERLW;
-                this._PRLW = site1.PRLW;
-                this._ELLW = site1.ELLW;
-                this._PLLW = site1.PLLW;
+                this._FacilityType = source.FacilityType;
+                this._PropLW = source.PropLW;
+                this._ERLW = source.ERLW;
+                this._PRLW = source.PRLW;
+                this._ELLW = source.ELLW;
+                this._PLLW = source.PLLW;
 
                 // The AADT already set on this site takes precedence over the parent's. All other
                 // inputs and the observed crash counts are always copied.
                 if (!_AADT.HasValue())
-                    this._AADT = site1.AADT;
+                    this._AADT = source.AADT;
 
-                this._Observed_FI = site1.Observed_FI;
-                this._Observed_PDO = site1.Observed_PDO;
-                this._Observed_Total = site1.Observed_Total;
+                this._Observed_FI = source.Observed_FI;
+                this._Observed_PDO = source.Observed_PDO;
+                this._Observed_Total = source.Observed_Total;
 
                 // Recalculates after copying so the derived values match the inherited inputs.
                 this.Calc();

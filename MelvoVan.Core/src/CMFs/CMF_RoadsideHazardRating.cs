@@ -57,13 +57,13 @@ namespace MelvoVan.Core.CMFs
         {
             if(site != null) {
                 base.InheritFromParent(site);
-                CMF_RoadsideHazardRating r = site as CMF_RoadsideHazardRating;
-                this._FacilityType = r.FacilityType;
-                this._ERHR = r.ERHR;
-                this._PRHR = r.PRHR;
-                this._Observed_FI = r.Observed_FI;
-                this._Observed_PDO = r.Observed_PDO;
-                this._Observed_Total = r.Observed_Total;
+                CMF_RoadsideHazardRating source = site as CMF_RoadsideHazardRating;
+                this._FacilityType = source.FacilityType;
+                this._ERHR = source.ERHR;
+                this._PRHR = source.PRHR;
+                this._Observed_FI = source.Observed_FI;
+                this._Observed_PDO = source.Observed_PDO;
+                this._Observed_Total = source.Observed_Total;
                 Calc();
             }
         }

@@ -74,17 +74,17 @@ namespace MelvoVan.Core.CMFs
             if (site != null)
             {
                 base.InheritFromParent(site);
-                CMF_StopToSignal ss = site as CMF_StopToSignal;
+                CMF_StopToSignal source = site as CMF_StopToSignal;
                 // Assigns the backing fields directly, so the setters' range checks, proportion
                 // lookups and change notifications are skipped until Calc runs.
-                _FacilityType = ss.FacilityType;
-                _CrashType = ss.CrashType;
-                _PropRA = ss.PropRA;
-                _PropRE = ss.PropRE;
-                _PropLT = ss.PropLT;
-                _Observed_FI = ss.Observed_FI;
-                _Observed_PDO = ss.Observed_PDO;
-                _Observed_Total = ss.Observed_Total;
+                _FacilityType = source.FacilityType;
+                _CrashType = source.CrashType;
+                _PropRA = source.PropRA;
+                _PropRE = source.PropRE;
+                _PropLT = source.PropLT;
+                _Observed_FI = source.Observed_FI;
+                _Observed_PDO = source.Observed_PDO;
+                _Observed_Total = source.Observed_Total;
 
                 Calc();
             }

@@ -35,12 +35,12 @@ namespace MelvoVan.Core.CMFs
 			if (site != null)
 			{
 				base.InheritFromParent(site);
-				var temp = site as CMF_VerticalGrade;
-				_CrashType = temp.CrashType;
-				_PropSVROR = temp.PropSVROR;
-				_Observed_FI = temp.Observed_FI;
-				_Observed_PDO = temp.Observed_PDO;
-				_Observed_Total = temp.Observed_Total;
+				var source = site as CMF_VerticalGrade;
+				_CrashType = source.CrashType;
+				_PropSVROR = source.PropSVROR;
+				_Observed_FI = source.Observed_FI;
+				_Observed_PDO = source.Observed_PDO;
+				_Observed_Total = source.Observed_Total;
 
 				Calc();
 			}
