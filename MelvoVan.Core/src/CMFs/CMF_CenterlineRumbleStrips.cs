@@ -317,7 +317,7 @@ namespace MelvoVan.Core.CMFs
       {
         // Example: 30 fatal plus injury of 100 total gives 0.30. A zero total gives infinity or
         // NaN, and that is stored without raising a range error.
-        PropFI = (double)Observed_FI / (double)Observed_Total;
+        PropFI = Observed_FI / Observed_Total;
       }
     }
 
@@ -388,9 +388,9 @@ namespace MelvoVan.Core.CMFs
           {
             // Example: 100 observed, PropFI 0.321, CMF 0.85 gives about 27.3 expected fatal plus
             // injury crashes.
-            FICrashesLB = ((double)Observed_Total) * PropFI * CMF_FILB;
-            FICrashesUB = ((double)Observed_Total) * PropFI * CMF_FIUB;
-            FICrashes = ((double)Observed_Total) * PropFI * CMF_FI;
+            FICrashesLB = Observed_Total * PropFI * CMF_FILB;
+            FICrashesUB = Observed_Total * PropFI * CMF_FIUB;
+            FICrashes = Observed_Total * PropFI * CMF_FI;
           }
         }
       }
@@ -405,11 +405,11 @@ namespace MelvoVan.Core.CMFs
         {
           if (CMF_SPLB.HasValue() && CMF_SPUB.HasValue() && CMF_SP.HasValue() && PropHO.HasValue() && Observed_Total.HasValue())
           {
-            SPCrashesLB = ((double)Observed_Total) * PropHO * CMF_SPLB;
-            SPCrashesUB = ((double)Observed_Total) * PropHO * CMF_SPUB;
+            SPCrashesLB = Observed_Total * PropHO * CMF_SPLB;
+            SPCrashesUB = Observed_Total * PropHO * CMF_SPUB;
             // Example: 100 observed, PropHO 0.016, CMF 0.79 gives about 1.26 expected head-on
             // crashes.
-            SPCrashes = ((double)Observed_Total) * PropHO * CMF_SP;
+            SPCrashes = Observed_Total * PropHO * CMF_SP;
           }
         }
       }
@@ -425,9 +425,9 @@ namespace MelvoVan.Core.CMFs
           if (CMFLB.HasValue() && CMFUB.HasValue() && CMF_Total.HasValue() && Observed_Total.HasValue())
           {
             // No proportion is applied, because the total factor acts on all observed crashes.
-            TotalCrashesLB = ((double)Observed_Total) * CMFLB;
-            TotalCrashesUB = ((double)Observed_Total) * CMFUB;
-            TotalCrashes = ((double)Observed_Total) * CMF_Total;
+            TotalCrashesLB = Observed_Total * CMFLB;
+            TotalCrashesUB = Observed_Total * CMFUB;
+            TotalCrashes = Observed_Total * CMF_Total;
           }
         }
       }

@@ -266,7 +266,7 @@ namespace MelvoVan.Core.CMFs
             // 0.3, which then passes through the PropFI range check.
             if ((Observed_Total.HasValue()) && (Observed_FI.HasValue()))
             {
-                PropFI = (double)Observed_FI / Observed_Total;
+                PropFI = Observed_FI / Observed_Total;
             }
         }
 

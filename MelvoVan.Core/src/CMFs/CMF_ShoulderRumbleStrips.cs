@@ -339,7 +339,7 @@ namespace MelvoVan.Core.CMFs
         protected override void UpdatePropFIAndPDO()
         {
             if (Observed_Total.HasValue() && Observed_FI.HasValue())
-                PropFI = (double)Observed_FI / (double)Observed_Total;
+                PropFI = Observed_FI / Observed_Total;
         }
 
         protected void Calc_CMF_FI()
@@ -413,9 +413,9 @@ namespace MelvoVan.Core.CMFs
                     PropFI.HasValue() && Observed_Total.HasValue())
                 {
                     // Example: 50 total crashes × 0.581 × 0.83 ≈ 24.1 expected FI crashes.
-                    FICrashesLB = (double)Observed_Total * PropFI * CMF_FILB;
-                    FICrashesUB = (double)Observed_Total * PropFI * CMF_FIUB;
-                    FICrashes = (double)Observed_Total * PropFI * CMF_FI;
+                    FICrashesLB = Observed_Total * PropFI * CMF_FILB;
+                    FICrashesUB = Observed_Total * PropFI * CMF_FIUB;
+                    FICrashes = Observed_Total * PropFI * CMF_FI;
                 }
             }
         }
@@ -428,9 +428,9 @@ namespace MelvoVan.Core.CMFs
                 {
                     // Only one of the SVROR and SSVROR paths writes the SP results, because each
                     // path checks for a different crash type.
-                    SPCrashesLB = (double)Observed_Total * PropSVROR * CMF_SPLB;
-                    SPCrashesUB = (double)Observed_Total * PropSVROR * CMF_SPUB;
-                    SPCrashes = (double)Observed_Total * PropSVROR * CMF_SP;
+                    SPCrashesLB = Observed_Total * PropSVROR * CMF_SPLB;
+                    SPCrashesUB = Observed_Total * PropSVROR * CMF_SPUB;
+                    SPCrashes = Observed_Total * PropSVROR * CMF_SP;
                 }
             }
         }
@@ -441,9 +441,9 @@ namespace MelvoVan.Core.CMFs
             {
                 if (CMF_SPLB.HasValue() && CMF_SPUB.HasValue() && CMF_SP.HasValue() && PropSSVROR.HasValue() && Observed_Total.HasValue())
                 {
-                    SPCrashesLB = (double)Observed_Total * PropSSVROR * CMF_SPLB;
-                    SPCrashesUB = (double)Observed_Total * PropSSVROR * CMF_SPUB;
-                    SPCrashes = (double)Observed_Total * PropSSVROR * CMF_SP;
+                    SPCrashesLB = Observed_Total * PropSSVROR * CMF_SPLB;
+                    SPCrashesUB = Observed_Total * PropSSVROR * CMF_SPUB;
+                    SPCrashes = Observed_Total * PropSSVROR * CMF_SP;
                 }
             }
         }
@@ -455,9 +455,9 @@ namespace MelvoVan.Core.CMFs
                 if (CMFLB.HasValue() && CMFUB.HasValue() && CMF_Total.HasValue() && Observed_Total.HasValue())
                 {
                     // Example: 50 total crashes × 0.84 = 42 expected total crashes.
-                    TotalCrashesLB = (double)Observed_Total * CMFLB;
-                    TotalCrashesUB = (double)Observed_Total * CMFUB;
-                    TotalCrashes = (double)Observed_Total * CMF_Total;
+                    TotalCrashesLB = Observed_Total * CMFLB;
+                    TotalCrashesUB = Observed_Total * CMFUB;
+                    TotalCrashes = Observed_Total * CMF_Total;
                 }
             }
         }

@@ -331,31 +331,31 @@ namespace MelvoVan.Core.CMFs
                 // Factor and standard error pairs depend on whether the facility is urban four-leg
                 // and on crash type; e.g. rural right-angle crashes use 0.23 with standard error
                 // 0.02.
-                if (((int)FacilityType.Value.CompareTo(CMF_StopToSignal_FacilityType.UrbanFourLegMinorStreetStopControl) == 0) && (CrashType.Value == CMF_StopToSignal_CrashTypeToEstimate.RightAngleCrashes))
+                if ((FacilityType.Value.CompareTo(CMF_StopToSignal_FacilityType.UrbanFourLegMinorStreetStopControl) == 0) && (CrashType.Value == CMF_StopToSignal_CrashTypeToEstimate.RightAngleCrashes))
                 {
                     CMF_SP = 0.33;
                     StandardError_SP = 0.06;
                     Calc_CMF_SPLBUB();
                 }
-                else if (!((int)FacilityType.Value.CompareTo(CMF_StopToSignal_FacilityType.UrbanFourLegMinorStreetStopControl) == 0) && (CrashType.Value == CMF_StopToSignal_CrashTypeToEstimate.RightAngleCrashes))
+                else if (!(FacilityType.Value.CompareTo(CMF_StopToSignal_FacilityType.UrbanFourLegMinorStreetStopControl) == 0) && (CrashType.Value == CMF_StopToSignal_CrashTypeToEstimate.RightAngleCrashes))
                 {
                     CMF_SP = 0.23;
                     StandardError_SP = 0.02;
                     Calc_CMF_SPLBUB();
                 }
-                else if (((int)FacilityType.Value.CompareTo(CMF_StopToSignal_FacilityType.UrbanFourLegMinorStreetStopControl) == 0) && (CrashType.Value == CMF_StopToSignal_CrashTypeToEstimate.RearEndCrashes))
+                else if ((FacilityType.Value.CompareTo(CMF_StopToSignal_FacilityType.UrbanFourLegMinorStreetStopControl) == 0) && (CrashType.Value == CMF_StopToSignal_CrashTypeToEstimate.RearEndCrashes))
                 {
                     CMF_SP = 2.43;
                     StandardError_SP = 0.40;
                     Calc_CMF_SPLBUB();
                 }
-                else if (!((int)FacilityType.Value.CompareTo(CMF_StopToSignal_FacilityType.UrbanFourLegMinorStreetStopControl) == 0) && (CrashType.Value == CMF_StopToSignal_CrashTypeToEstimate.RearEndCrashes))
+                else if (!(FacilityType.Value.CompareTo(CMF_StopToSignal_FacilityType.UrbanFourLegMinorStreetStopControl) == 0) && (CrashType.Value == CMF_StopToSignal_CrashTypeToEstimate.RearEndCrashes))
                 {
                     CMF_SP = 1.58;
                     StandardError_SP = 0.20;
                     Calc_CMF_SPLBUB();
                 }
-                else if (!((int)FacilityType.Value.CompareTo(CMF_StopToSignal_FacilityType.UrbanFourLegMinorStreetStopControl) == 0) && (CrashType.Value == CMF_StopToSignal_CrashTypeToEstimate.LeftTurnCrashes))
+                else if (!(FacilityType.Value.CompareTo(CMF_StopToSignal_FacilityType.UrbanFourLegMinorStreetStopControl) == 0) && (CrashType.Value == CMF_StopToSignal_CrashTypeToEstimate.LeftTurnCrashes))
                 {
                     CMF_SP = 0.40;
                     StandardError_SP = 0.06;
@@ -377,15 +377,15 @@ namespace MelvoVan.Core.CMFs
             {
                 // Only total crashes get a total factor; other crash types leave CMF_Total at
                 // whatever Calc set.
-                if ((int)CrashType.Value.CompareTo(CMF_StopToSignal_CrashTypeToEstimate.TotalCrashes) == 0)
+                if (CrashType.Value.CompareTo(CMF_StopToSignal_CrashTypeToEstimate.TotalCrashes) == 0)
                 {
-                    if ((int)FacilityType.Value.CompareTo(CMF_StopToSignal_FacilityType.UrbanFourLegMinorStreetStopControl) == 0)
+                    if (FacilityType.Value.CompareTo(CMF_StopToSignal_FacilityType.UrbanFourLegMinorStreetStopControl) == 0)
                     {
                         CMF_Total = 0.95;
                         StandardError_Total = 0.09;
                         Calc_CMFLBUB();
                     }
-                    else if (!((int)FacilityType.Value.CompareTo(CMF_StopToSignal_FacilityType.UrbanFourLegMinorStreetStopControl) == 0))
+                    else if (!(FacilityType.Value.CompareTo(CMF_StopToSignal_FacilityType.UrbanFourLegMinorStreetStopControl) == 0))
                     {
                         CMF_Total = 0.56;
                         StandardError_Total = 0.03;
