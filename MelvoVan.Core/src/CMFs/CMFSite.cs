@@ -208,7 +208,7 @@ namespace MelvoVan.Core.CMFs
 
                 if (IsSegment)
                 {
-                    var dictSegmentHSM = CMFTypes.Where(kv => (CMF_Types)kv.Key == CMF_Types.Lane_Width
+                    return CMFTypes.Where(kv => (CMF_Types)kv.Key == CMF_Types.Lane_Width
                         || (CMF_Types)kv.Key == CMF_Types.Paved_Shoulder
                         || (CMF_Types)kv.Key == CMF_Types.Veritical_Grade
                         || (CMF_Types)kv.Key == CMF_Types.Centerline_Rumble_Strips
@@ -219,7 +219,6 @@ namespace MelvoVan.Core.CMFs
                         || (CMF_Types)kv.Key == CMF_Types.Roadside_Hazard_Rating
                         || (CMF_Types)kv.Key == CMF_Types.Custom)
                         .ToDictionary(k => k.Key, k => k.Value);
-                    return dictSegmentHSM;
                 }
                 else
                 {
