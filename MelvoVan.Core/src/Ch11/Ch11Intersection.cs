@@ -233,9 +233,9 @@ namespace MelvoVan.Core.Ch11
         public override SiteBase Duplicate()
         {
             // shallow copy:
-            var z = (Ch11Intersection)this.MemberwiseClone();
+            var copy = (Ch11Intersection)this.MemberwiseClone();
 
-            z.ID = Guid.NewGuid(); // necessary because it points to the same id as the parent
+            copy.ID = Guid.NewGuid(); // necessary because it points to the same id as the parent
 
             // so that the same site name is not used:
             if (!this.IsChild)
@@ -245,14 +245,14 @@ namespace MelvoVan.Core.Ch11
                 // replaced, so SiteName reads "Copy of /Intersection". Assigning through the
                 // properties raises the change and name notices on the clone.
                 if ((!string.IsNullOrEmpty(_MajorStreet)) && (!string.IsNullOrEmpty(_MinorStreet)))
-                    z.MajorStreet = "Copy of " + this.MajorStreet;
+                    copy.MajorStreet = "Copy of " + this.MajorStreet;
                 else
                 {
-                    z.MajorStreet = "Copy of ";
-                    z.MinorStreet = "Intersection";
+                    copy.MajorStreet = "Copy of ";
+                    copy.MinorStreet = "Intersection";
                 }
             }
-            return z;
+            return copy;
         }
 
         #endregion Constructors
