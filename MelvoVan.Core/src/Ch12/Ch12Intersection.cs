@@ -3145,11 +3145,11 @@ namespace MelvoVan.Core.Ch12
                 {
                     // The lane count indexes the table directly, and counts above 4 have no row. A
                     // null entry, such as 3 lanes at a 3ST, becomes -666.
-                    CMF1i = CMF1iTable[(Ch12IntersectionTypes)IntersectionType, (int)NLTLanes] ?? -666;
+                    CMF1i = CMF1iTable[(Ch12IntersectionTypes)IntersectionType, NLTLanes] ?? -666;
                 }
                 else if (NMajApp.HasValue() && NMajApp > 0)
                 {
-                    CMF1i = CMF1iTable[(Ch12IntersectionTypes)IntersectionType, (int)NMajApp] ?? -666;
+                    CMF1i = CMF1iTable[(Ch12IntersectionTypes)IntersectionType, NMajApp] ?? -666;
                 }
                 else
                     CMF1i = 1;
@@ -3173,7 +3173,7 @@ namespace MelvoVan.Core.Ch12
                 // The phasing factor is raised to the number of approaches with left-turn phasing.
                 // For example, protected phasing on 2 approaches gives 0.94^2 = 0.8836. A phasing
                 // value missing from CMF2iTable fails the lookup.
-                CMF2i = Math.Pow(CMF2iTable[(Ch12SignalPhasingTypes)SignalPhasing], (int)NLTSigPh);
+                CMF2i = Math.Pow(CMF2iTable[(Ch12SignalPhasingTypes)SignalPhasing], NLTSigPh);
             }
         }
 
@@ -3185,11 +3185,11 @@ namespace MelvoVan.Core.Ch12
                 {
                     // The ternary's first branch can never apply here, because the outer test
                     // already requires NRTLanes > 0.
-                    CMF3i = NRTLanes <= 0 ? 1 : CMF3iTable[(Ch12IntersectionTypes)IntersectionType, (int)NRTLanes] ?? -666;
+                    CMF3i = NRTLanes <= 0 ? 1 : CMF3iTable[(Ch12IntersectionTypes)IntersectionType, NRTLanes] ?? -666;
                 }
                 else if (NMinApp.HasValue() && NMinApp > 0)
                 {
-                    CMF3i = NMinApp <= 0 ? 1 : CMF3iTable[(Ch12IntersectionTypes)IntersectionType, (int)NMinApp] ?? -666;
+                    CMF3i = NMinApp <= 0 ? 1 : CMF3iTable[(Ch12IntersectionTypes)IntersectionType, NMinApp] ?? -666;
                 }
                 else
                     CMF3i = 1;
@@ -3299,7 +3299,7 @@ namespace MelvoVan.Core.Ch12
                 // This is the SPF exp(a + b ln AADTmajor + c ln AADTminor). For example, 3ST with
                 // 10000 and 1000 gives exp(-13.36 + 11.11*0.92 + 0.41*6.91) ≈ exp(-0.29)... AADT
                 // of zero is excluded by HasValue, so Log never receives 0.
-                MVC_IniNbimv_Total = Math.Exp((double)(MVC_a_Total + MVC_b_Total * Math.Log(AADTmajor) + MVC_c_Total * Math.Log(AADTminor)));
+                MVC_IniNbimv_Total = Math.Exp(MVC_a_Total + MVC_b_Total * Math.Log(AADTmajor) + MVC_c_Total * Math.Log(AADTminor));
             }
         }
 
@@ -3364,7 +3364,7 @@ namespace MelvoVan.Core.Ch12
         {
             if (MVC_a_FI.HasValue() && MVC_b_FI.HasValue() && AADTmajor.HasValue() && MVC_c_FI.HasValue() && AADTminor.HasValue())
             {
-                MVC_IniNbimv_FI = Math.Exp((double)(MVC_a_FI + MVC_b_FI * Math.Log(AADTmajor) + MVC_c_FI * Math.Log(AADTminor)));
+                MVC_IniNbimv_FI = Math.Exp(MVC_a_FI + MVC_b_FI * Math.Log(AADTmajor) + MVC_c_FI * Math.Log(AADTminor));
             }
         }
 
@@ -3434,7 +3434,7 @@ namespace MelvoVan.Core.Ch12
         {
             if (MVC_a_PDO.HasValue() && MVC_b_PDO.HasValue() && AADTmajor.HasValue() && MVC_c_PDO.HasValue() && AADTminor.HasValue())
             {
-                MVC_IniNbimv_PDO = Math.Exp((double)(MVC_a_PDO + MVC_b_PDO * Math.Log(AADTmajor) + MVC_c_PDO * Math.Log(AADTminor)));
+                MVC_IniNbimv_PDO = Math.Exp(MVC_a_PDO + MVC_b_PDO * Math.Log(AADTmajor) + MVC_c_PDO * Math.Log(AADTminor));
             }
         }
 
@@ -3700,7 +3700,7 @@ namespace MelvoVan.Core.Ch12
         {
             if (SVC_a_Total.HasValue() && SVC_b_Total.HasValue() && AADTmajor.HasValue() && SVC_c_Total.HasValue() && AADTminor.HasValue())
             {
-                SVC_IniNbisv_Total = Math.Exp((double)(SVC_a_Total + SVC_b_Total * Math.Log(AADTmajor) + SVC_c_Total * Math.Log(AADTminor)));
+                SVC_IniNbisv_Total = Math.Exp(SVC_a_Total + SVC_b_Total * Math.Log(AADTmajor) + SVC_c_Total * Math.Log(AADTminor));
             }
         }
 
@@ -3775,7 +3775,7 @@ namespace MelvoVan.Core.Ch12
                 {
                     // At signalized types, SVC_a_FI and the other coefficients come from
                     // SVC_SPF_FITable rows that are not null.
-                    SVC_IniNbisv_FI = Math.Exp((double)(SVC_a_FI + SVC_b_FI * Math.Log(AADTmajor) + SVC_c_FI * Math.Log(AADTminor)));
+                    SVC_IniNbisv_FI = Math.Exp(SVC_a_FI + SVC_b_FI * Math.Log(AADTmajor) + SVC_c_FI * Math.Log(AADTminor));
                 }
             }
         }
@@ -3850,7 +3850,7 @@ namespace MelvoVan.Core.Ch12
         {
             if (SVC_a_PDO.HasValue() && SVC_b_PDO.HasValue() && AADTmajor.HasValue() && SVC_c_PDO.HasValue() && AADTminor.HasValue())
             {
-                SVC_IniNbisv_PDO = Math.Exp((double)(SVC_a_PDO + SVC_b_PDO * Math.Log(AADTmajor) + SVC_c_PDO * Math.Log(AADTminor)));
+                SVC_IniNbisv_PDO = Math.Exp(SVC_a_PDO + SVC_b_PDO * Math.Log(AADTmajor) + SVC_c_PDO * Math.Log(AADTminor));
             }
         }
 
@@ -4263,7 +4263,7 @@ namespace MelvoVan.Core.Ch12
                 // This is the pedestrian SPF on total entering volume, the minor/major ratio,
                 // pedestrian volume and lanes crossed. PedVol of 0 is excluded by HasValue, so Log
                 // never receives 0.
-                VPC_Npedbase = Math.Exp((double)(VPC_a_Total + VPC_b_Total * Math.Log(AADTmajor + AADTminor) + VPC_c_Total * Math.Log((double)AADTminor / (double)AADTmajor) + VPC_d_Total * Math.Log(PedVol) + VPC_e_Total * Nlanesx));
+                VPC_Npedbase = Math.Exp(VPC_a_Total + VPC_b_Total * Math.Log(AADTmajor + AADTminor) + VPC_c_Total * Math.Log((double)AADTminor / (double)AADTmajor) + VPC_d_Total * Math.Log(PedVol) + VPC_e_Total * Nlanesx);
             }
         }
 
