@@ -3792,7 +3792,7 @@ namespace MelvoVan.Core.Ch12
 
         public void Calc_CMF1r()
         {
-            double locBFactor;
+            double fpk;
             // No parking means no adjustment. When the parking type is not None, every other input
             // must be present or CMF1r keeps its previous value.
             if (TypeParking != null && TypeParking == ParkingTypes.None)
@@ -3801,12 +3801,12 @@ namespace MelvoVan.Core.Ch12
             }
             else if (TypeParking != null && RoadType != null && LandUse != null && CurbL.HasValue() && L.HasValue())
             {
-                locBFactor = (TypeParking == ParkingTypes.Angle) ? fpk_AngleTable[RoadType.Value,LandUse.Value] : fpk_ParallelTable[RoadType.Value,LandUse.Value];
+                fpk = (TypeParking == ParkingTypes.Angle) ? fpk_AngleTable[RoadType.Value,LandUse.Value] : fpk_ParallelTable[RoadType.Value,LandUse.Value];
                 
                 // Half the curb fraction times the excess of the parking factor over 1. For
                 // example, parallel parking on 2U residential with CurbL .5 and L 1 gives 1 +
                 // .5*(.5*.465) = 1.116.
-                CMF1r = 1 + (0.5 * (CurbL / L * (locBFactor - 1)));
+                CMF1r = 1 + (0.5 * (CurbL / L * (fpk - 1)));
             }
         }
         #endregion
@@ -3814,15 +3814,15 @@ namespace MelvoVan.Core.Ch12
         
         public void Calc_CMF2r()
         {
-            double locFactor, foffset1, foffset2;
+            double foffset, foffset1, foffset2;
             int offset1, offset2;
 
             if (RoadType != null && Offset.HasValue() && RFODensity.HasValue())
             {
-                locFactor = 0;
+                foffset = 0;
 
                 if (foffsetTable.Any(t => t.Item1 == Offset))
-                    locFactor = foffsetTable[Offset];
+                    foffset = foffsetTable[Offset];
                 else
                 {
                     // The offset must lie between 2 and 30. Below the first key or above the last
@@ -3837,13 +3837,13 @@ namespace MelvoVan.Core.Ch12
                     // Linear interpolation between the two neighbouring table offsets. For Offset
                     // 7 the neighbours are 5 (.133) and 10 (.087), giving (3/5)*.133 +
                     // (-2/-5)*.087 = .0798 + .0348 = .1146.
-                    locFactor = ((offset2 - Offset) / (double)(offset2 - offset1)) * foffset1 + 
+                    foffset = ((offset2 - Offset) / (double)(offset2 - offset1)) * foffset1 + 
                         ((offset1-Offset)/(double)(offset1-offset2)) * foffset2;
                 }
                 
                 // Only the share of crashes given by pfo is scaled by the roadside factor. For
                 // example, 2U with factor .1146 and density 20 gives .1146*20*.059 + .941 = 1.076.
-                CMF2r = locFactor * RFODensity * pfoTable[RoadType.Value] + (1 - pfoTable[RoadType.Value]);
+                CMF2r = foffset * RFODensity * pfoTable[RoadType.Value] + (1 - pfoTable[RoadType.Value]);
 
                 // The roadside factor is never allowed to reduce crashes, so any value below 1 is
                 // raised to 1.
