@@ -38,20 +38,19 @@ namespace MelvoVanWPF.UserControls
             // With any other data context type, the enabled states stay as they were.
             if (DataContext != null && DataContext is Ch10Intersection)
             {
-                // The variable holds the negation: true means the item is not a child, so these
-                // site-defining inputs stay editable. AADT, year and observed counts are never
-                // locked.
-                var isChild = !((Ch10Intersection)DataContext).IsChild;
-                txtMajorStreet.IsEnabled = isChild;
-                txtMinorStreet.IsEnabled = isChild;
-                cboIntersectionType.IsEnabled = isChild;
-                txtSkewAngle.IsEnabled = isChild;
-                txtNLTLanes.IsEnabled = isChild;
-                txtNRTLanes.IsEnabled = isChild;
-                chkLightingPresent.IsEnabled = isChild;
-                txtCi.IsEnabled = isChild;
-                chkOverride.IsEnabled = isChild;
-                txtpni.IsEnabled = isChild;
+                // True when the item is not a child, so these site-defining inputs stay editable.
+                // AADT, year and observed counts are never locked.
+                var isEditable = !((Ch10Intersection)DataContext).IsChild;
+                txtMajorStreet.IsEnabled = isEditable;
+                txtMinorStreet.IsEnabled = isEditable;
+                cboIntersectionType.IsEnabled = isEditable;
+                txtSkewAngle.IsEnabled = isEditable;
+                txtNLTLanes.IsEnabled = isEditable;
+                txtNRTLanes.IsEnabled = isEditable;
+                chkLightingPresent.IsEnabled = isEditable;
+                txtCi.IsEnabled = isEditable;
+                chkOverride.IsEnabled = isEditable;
+                txtpni.IsEnabled = isEditable;
             }
         }
 

@@ -59,17 +59,17 @@ namespace MelvoVanWPF.UserControls
             {
                 // True for a stand-alone intersection, which enables the inputs below. False when
                 // IsChild is set, which disables them.
-                Boolean isContainedInRoadway = !(this.DataContext as Ch11Intersection).IsChild;
-                this.txtMajorStreet.IsEnabled = isContainedInRoadway;
-                this.txtMinorStreet.IsEnabled = isContainedInRoadway;
-                this.cboIntersectionType.IsEnabled = isContainedInRoadway;
-                this.txtSkewAngle.IsEnabled = isContainedInRoadway;
-                this.txtNLTLanes.IsEnabled = isContainedInRoadway;
-                this.txtNRTLanes.IsEnabled = isContainedInRoadway;
-                this.chkLightingPresent.IsEnabled = isContainedInRoadway;
-                this.txtCi.IsEnabled = isContainedInRoadway;
-                this.chkOverride.IsEnabled = isContainedInRoadway;
-                this.txtpni.IsEnabled = isContainedInRoadway;
+                Boolean isEditable = !(this.DataContext as Ch11Intersection).IsChild;
+                this.txtMajorStreet.IsEnabled = isEditable;
+                this.txtMinorStreet.IsEnabled = isEditable;
+                this.cboIntersectionType.IsEnabled = isEditable;
+                this.txtSkewAngle.IsEnabled = isEditable;
+                this.txtNLTLanes.IsEnabled = isEditable;
+                this.txtNRTLanes.IsEnabled = isEditable;
+                this.chkLightingPresent.IsEnabled = isEditable;
+                this.txtCi.IsEnabled = isEditable;
+                this.chkOverride.IsEnabled = isEditable;
+                this.txtpni.IsEnabled = isEditable;
             }
         }
 

@@ -47,33 +47,33 @@ namespace MelvoVanWPF.UserControls
             {
                 // true for a standalone segment, false for one that belongs to an intersection;
                 // every listed input is enabled or disabled to match.
-                var v = !((Ch12Segment)DataContext).IsChild;
+                var isEditable = !((Ch12Segment)DataContext).IsChild;
                 // cboAnalysisYear, txtAADT and the observed-crash boxes are not in this list, so
                 // they stay editable for child segments too.
-                txtRoadwayName.IsEnabled = v;
-                cboRoadType.IsEnabled = v;
-                txtL.IsEnabled = v;
-                cboTypeParking.IsEnabled = v;
-                cboLandUse.IsEnabled = v;
-                txtCurbL.IsEnabled = v;
-                cboMW.IsEnabled = v;
-                chkLightingPresent.IsEnabled = v;
-                chkAutoSpeedEnf.IsEnabled = v;
-                txtMajComDr.IsEnabled = v;
-                txtMinComDr.IsEnabled = v;
-                txtMajIndDr.IsEnabled = v;
-                txtMinIndDr.IsEnabled = v;
-                txtMajResDr.IsEnabled = v;
-                txtMinResDr.IsEnabled = v;
-                txtOtherDr.IsEnabled = v;
-                cboSpeedCategory.IsEnabled = v;
-                txtRFODensity.IsEnabled = v;
-                txtOffset.IsEnabled = v;
-                txtCr.IsEnabled = v;
-                chkOverride.IsEnabled = v;
-                txtpinr.IsEnabled = v;
-                txtppnr.IsEnabled = v;
-                txtpnr.IsEnabled = v;
+                txtRoadwayName.IsEnabled = isEditable;
+                cboRoadType.IsEnabled = isEditable;
+                txtL.IsEnabled = isEditable;
+                cboTypeParking.IsEnabled = isEditable;
+                cboLandUse.IsEnabled = isEditable;
+                txtCurbL.IsEnabled = isEditable;
+                cboMW.IsEnabled = isEditable;
+                chkLightingPresent.IsEnabled = isEditable;
+                chkAutoSpeedEnf.IsEnabled = isEditable;
+                txtMajComDr.IsEnabled = isEditable;
+                txtMinComDr.IsEnabled = isEditable;
+                txtMajIndDr.IsEnabled = isEditable;
+                txtMinIndDr.IsEnabled = isEditable;
+                txtMajResDr.IsEnabled = isEditable;
+                txtMinResDr.IsEnabled = isEditable;
+                txtOtherDr.IsEnabled = isEditable;
+                cboSpeedCategory.IsEnabled = isEditable;
+                txtRFODensity.IsEnabled = isEditable;
+                txtOffset.IsEnabled = isEditable;
+                txtCr.IsEnabled = isEditable;
+                chkOverride.IsEnabled = isEditable;
+                txtpinr.IsEnabled = isEditable;
+                txtppnr.IsEnabled = isEditable;
+                txtpnr.IsEnabled = isEditable;
             }
         }
 
