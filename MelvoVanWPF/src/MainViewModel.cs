@@ -707,13 +707,12 @@ namespace MelvoVanWPF
             // an empty or partial project file on disk.
             using (var fileOut = File.Create(Project.Name))
             {
-                // Every open analysis tab is written, not only the dirty ones, despite the
-                // variable name; clean tabs are rewritten with the same content. The start page is
-                // excluded because it is never part of the project.
-                var dirtyAnalyses = this.AnalysesTabs.Where(a => !(a.Analysis is StartPageModel)).ToList();
-                foreach (var dirtyAnalysis in dirtyAnalyses)
+                // Every open analysis tab is written, not only the dirty ones; clean tabs are
+                // rewritten with the same content. The start page is excluded because it is never
+                // part of the project.
+                var analysisTabs = this.AnalysesTabs.Where(a => !(a.Analysis is StartPageModel)).ToList();
+                foreach (var analysis in analysisTabs)
                 {
-                    var analysis = dirtyAnalysis;
                     // Removing by ID before adding keeps one entry per analysis in the saved list;
                     // without it each save would append another copy of the same analysis.
                     if (project.Analyses.Any(a => a.ID == analysis.Analysis.ID))
@@ -938,10 +937,10 @@ namespace MelvoVanWPF
             {
                 // The loop iterates over a copy because entries are removed from mruList while
                 // looping; files that no longer exist are dropped.
-                foreach (var list in mruList.ToList())
+                foreach (var path in mruList.ToList())
                 {
-                    if (!File.Exists(list))
-                        mruList.Remove(list);
+                    if (!File.Exists(path))
+                        mruList.Remove(path);
                 }
             }
 
@@ -978,8 +977,8 @@ namespace MelvoVanWPF
 
         private void AboutMelvoVan()
         {
-            var activationTrialWindow = new AboutWindow { Owner = Application.Current.MainWindow };
-            activationTrialWindow.ShowDialog();
+            var aboutWindow = new AboutWindow { Owner = Application.Current.MainWindow };
+            aboutWindow.ShowDialog();
         }
 
         private void ActivateMelvoVan(object parameter)

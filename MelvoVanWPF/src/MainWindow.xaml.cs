@@ -76,14 +76,14 @@ namespace MelvoVanWPF
                         (control as System.Windows.Controls.TextBox).SelectAll();
                     }
 
-                    string dataControlName = control.DataContext.GetType().Name;
+                    string dataContextTypeName = control.DataContext.GetType().Name;
                     // For a data context type whose name starts with "Ch", the resource key is the
                     // first four characters of the type name plus "Analysis_" plus the control
                     // name. A type named "Ch10Foo" and control "txtRate" give
                     // "Ch10Analysis_txtRate".
-                    if (!string.IsNullOrEmpty(dataControlName) && !string.IsNullOrEmpty(control.Name) && dataControlName.StartsWith("Ch"))
+                    if (!string.IsNullOrEmpty(dataContextTypeName) && !string.IsNullOrEmpty(control.Name) && dataContextTypeName.StartsWith("Ch"))
                     {
-                        string helpString = Properties.Resources.ResourceManager.GetString(dataControlName.Substring(0, 4) + "Analysis_" + control.Name);
+                        string helpString = Properties.Resources.ResourceManager.GetString(dataContextTypeName.Substring(0, 4) + "Analysis_" + control.Name);
                         if (!string.IsNullOrEmpty(helpString))
                         {
                             SetHelp(helpString);
@@ -91,7 +91,7 @@ namespace MelvoVanWPF
                         }
                     }
 
-                    if (!string.IsNullOrEmpty(dataControlName) && !string.IsNullOrEmpty(control.Name) && dataControlName.StartsWith("CMF"))
+                    if (!string.IsNullOrEmpty(dataContextTypeName) && !string.IsNullOrEmpty(control.Name) && dataContextTypeName.StartsWith("CMF"))
                     {
                         string helpString = string.Empty;
                         // Combo boxes named "cboCMF..." look up help by their selected value
@@ -102,12 +102,12 @@ namespace MelvoVanWPF
                             System.Windows.Controls.ComboBox comboBox = control as System.Windows.Controls.ComboBox;
                             if (comboBox.SelectedIndex >= 0)
                             {
-                                helpString = Properties.Resources.ResourceManager.GetString(dataControlName + "_" + comboBox.SelectedValue.ToString());
+                                helpString = Properties.Resources.ResourceManager.GetString(dataContextTypeName + "_" + comboBox.SelectedValue.ToString());
                             }
                         }
                         else
                         {
-                            helpString = Properties.Resources.ResourceManager.GetString(dataControlName + "_" + control.Name);
+                            helpString = Properties.Resources.ResourceManager.GetString(dataContextTypeName + "_" + control.Name);
                         }
                         if (!string.IsNullOrEmpty(helpString))
                         {

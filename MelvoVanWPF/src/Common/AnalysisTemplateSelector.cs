@@ -30,13 +30,13 @@ namespace MelvoVanWPF.Common
             //It works but may not stand the test of time as the chapters continue to evolve.
             if (item is PagesViewModel)
             {
-                var vmODE = item as PagesViewModel;
+                var pagesViewModel = item as PagesViewModel;
                 // Ch10Template, Ch11Template, Ch12Template and CMFTemplate are never returned
                 // here; all chapters share AnalysisPageTemplate.
-                return (vmODE.Analysis is Ch10Analysis
-                || vmODE.Analysis is Ch11Analysis
-                || vmODE.Analysis is Ch12Analysis
-                || vmODE.Analysis is CMFAnalysis) ? this.AnalysisPageTemplate : this.StartPageTemplate;
+                return (pagesViewModel.Analysis is Ch10Analysis
+                || pagesViewModel.Analysis is Ch11Analysis
+                || pagesViewModel.Analysis is Ch12Analysis
+                || pagesViewModel.Analysis is CMFAnalysis) ? this.AnalysisPageTemplate : this.StartPageTemplate;
             }
             // Returning null lets WPF fall back to its default template lookup for other item
             // types.

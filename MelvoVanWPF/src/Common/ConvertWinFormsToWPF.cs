@@ -179,10 +179,10 @@ namespace MelvoVanWPF.Common
             // Panels named "tlpW..." or ending in "Local" become collapsible sections. The text of
             // their child at row 0, column 0 becomes the Expander header. Their remaining rows are
             // shifted up by one, so designer row 3 becomes grid row 2.
-            bool isWalkingPedxing = panel.Key.StartsWith("tlpW") || panel.Key.EndsWith("Local");
-            int adjustRow = isWalkingPedxing ? 1 : 0;
+            bool isCollapsible = panel.Key.StartsWith("tlpW") || panel.Key.EndsWith("Local");
+            int adjustRow = isCollapsible ? 1 : 0;
 
-            if (isWalkingPedxing)
+            if (isCollapsible)
             {
                 sb.AppendLine("<Border Style=\"{StaticResource RoundedBorder}\">");
                 sb.AppendLine("<Expander>");
@@ -196,7 +196,7 @@ namespace MelvoVanWPF.Common
             // The grid name swaps the "tlp" or "tbl" prefix for "grd", so tlpMain becomes grdMain.
             // The MaxWidth binding stops collapsible sections from growing wider than the outer
             // parentSP panel.
-            sb.AppendFormat("<Grid Name=\"{0}\"{1}>", panel.Key.Replace("tlp", "grd").Replace("tbl", "grd"), isWalkingPedxing ? " MaxWidth=\"{Binding ElementName=parentSP, Path=ActualWidth}\"" : string.Empty);
+            sb.AppendFormat("<Grid Name=\"{0}\"{1}>", panel.Key.Replace("tlp", "grd").Replace("tbl", "grd"), isCollapsible ? " MaxWidth=\"{Binding ElementName=parentSP, Path=ActualWidth}\"" : string.Empty);
             sb.AppendLine();
             sb.AppendLine("<Grid.RowDefinitions>");
             for (int i = 0; i < panel.Value.TotalRows; i++)
@@ -209,7 +209,7 @@ namespace MelvoVanWPF.Common
             // panels get a fixed 150-wide first column for their labels.
             for (int i = 0; i < (panel.Key.EndsWith("Main") ? 2 : panel.Value.TotalColumns); i++)
             {
-                if (isWalkingPedxing && i == 0)
+                if (isCollapsible && i == 0)
                 {
                     sb.AppendLine("<ColumnDefinition Width=\"150\" />");
                 }
@@ -223,7 +223,7 @@ namespace MelvoVanWPF.Common
             {
                     // Row 0 of a collapsible panel is skipped because it was already rendered as
                     // the header.
-                    if (!isWalkingPedxing || control.Row != 0)
+                    if (!isCollapsible || control.Row != 0)
                 {
                     // The control kind is chosen by name prefix. "sc" and "label" become static
                     // text, "lbl" becomes an output TextBlock, and "txt", "chk" and "cbo" become
@@ -261,7 +261,7 @@ namespace MelvoVanWPF.Common
                 }
             }
             sb.AppendLine("</Grid>");
-            if (isWalkingPedxing)
+            if (isCollapsible)
             {
                 sb.AppendLine("</Expander>");
                 sb.AppendLine("</Border>");
