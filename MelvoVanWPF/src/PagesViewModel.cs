@@ -329,21 +329,19 @@ namespace MelvoVanWPF
             int order = 0, childOrder = 0;
             foreach (var parent in parentSites)
             {
-                var parentSite = parent;
                 // Parent orders are renumbered from zero on every sync, so gaps left by deletes or
                 // moves close up here.
                 parent.Order = order++;
-                this.SiteTabs.Add(parentSite);
-                List<SiteBase> childSites = this.Analysis.Sites.ChildrenOf(parentSite).InOrder().ToList();
+                this.SiteTabs.Add(parent);
+                List<SiteBase> childSites = this.Analysis.Sites.ChildrenOf(parent).InOrder().ToList();
                 childOrder = 0;
 
                 foreach (var child in childSites)
                 {
-                    var childSite = child;
                     // childOrder is reset per parent, so each parent's children are numbered
                     // from zero in year order.
                     child.Order = childOrder++;
-                    this.SiteTabs.Add(childSite);
+                    this.SiteTabs.Add(child);
                 }
                 // Add a new site summary since it doesn't exist already
                 if (childSites.Count > 0)
@@ -351,7 +349,7 @@ namespace MelvoVanWPF
                     // The summary tab reuses the parent's ID, so a lookup of SiteTabs by that ID
                     // can match the parent or its summary; the First call below picks the parent
                     // because it is added earlier.
-                    this.SiteTabs.Add(new SiteSummary() { ID = parentSite.ID, Analysis = this.Analysis, Parent = parentSite.ID });
+                    this.SiteTabs.Add(new SiteSummary() { ID = parent.ID, Analysis = this.Analysis, Parent = parent.ID });
                 }
             }
 

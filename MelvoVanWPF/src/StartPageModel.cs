@@ -33,8 +33,7 @@ namespace MelvoVanWPF
                 string mruString = Properties.Settings.Default.MRU;
                 string[] mruArray = mruString.Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
 
-                List<FileInfo> mruList = mruArray.Select(m => new FileInfo(Path.GetFullPath(m))).ToList();
-                return mruList;
+                return mruArray.Select(m => new FileInfo(Path.GetFullPath(m))).ToList();
             }
         }
     }
