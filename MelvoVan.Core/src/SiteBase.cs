@@ -118,8 +118,8 @@ namespace MelvoVan.Core
                 {
                     _AnalysisYear = value;
                     OnPropertyChanged("AnalysisYear");
-                    // A change of analysis year recalculates without marking the site dirty,
-                    // because it calls OnPropertyChanged with dirty false.
+                    // A change of analysis year marks the site dirty and renames a child year's
+                    // tab; it does not recalculate, as no calculation reads the year.
                     OnPropertyChanged("SiteName", true, false);
                 }
             }
