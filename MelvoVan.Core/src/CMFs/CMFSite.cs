@@ -42,16 +42,14 @@ namespace MelvoVan.Core.CMFs
 
         /// <summary>
         /// This copies the settings of another site. The selected-type setters build new factors
-        /// from the copied counts instead of sharing the source's factors.
+        /// from the copied counts instead of sharing the source's factors; they reset the override
+        /// flags, so those are set after them.
         /// </summary>
         public CMFSite(CMFSite site)
             : this(site.IsSegment)
         {
             _SegmentName = site.SegmentName;
             IsSegment = site.IsSegment;
-            _OverrideCMF1 = site.OverrideCMF1;
-            _OverrideCMF2 = site._OverrideCMF2;
-            _OverrideCMF3 = site._OverrideCMF3;
             _Observed_FI = site.Observed_FI;
             _Observed_PDO = site._Observed_PDO;
             _Observed_Total = site._Observed_Total;
