@@ -115,6 +115,14 @@ namespace MelvoVan.Core.Tests
             Assert.Equal(0.145, seg.Npedr, 0.001);
             Assert.Equal(0.073, seg.Nbiker, 0.001);
             Assert.Equal(4.259, seg.Total_Total, 0.01);
+            // Fixed objects 1 ft and 40 ft off, outside the table's 2 to 30 ft, take its edge values:
+            // 2 ft: .232 × 20 × .059 + .941 = 1.2148 → 1.21; 30 ft: .044 × 100 × .059 + .941 = 1.2006 → 1.20
+            seg.RFODensity = 20;
+            seg.Offset = 1;
+            Assert.Equal(1.21, seg.CMF2r, 0.001);
+            seg.RFODensity = 100;
+            seg.Offset = 40;
+            Assert.Equal(1.20, seg.CMF2r, 0.001);
         }
 
         [Fact]

@@ -3823,11 +3823,13 @@ namespace MelvoVan.Core.Ch12
 
                 if (foffsetTable.Any(t => t.Item1 == Offset))
                     foffset = foffsetTable[Offset];
+                // Offsets outside the table take the value at its nearer edge, 2 or 30.
+                else if (Offset < 2)
+                    foffset = foffsetTable[2];
+                else if (Offset > 30)
+                    foffset = foffsetTable[30];
                 else
                 {
-                    // The offset must lie between 2 and 30. Below the first key or above the last
-                    // there is no neighbour on one side, and Last or First throws
-                    // InvalidOperationException.
                     offset1 = foffsetTable.Select(t => t.Item1).Last(t => t < Offset);
                     offset2 = foffsetTable.Select(t => t.Item1).First(t => t > Offset);
 
