@@ -160,6 +160,10 @@ namespace MelvoVan.Core.Tests
             Assert.Equal(9.6, crashes.Item2, 0.001);
             Assert.Equal(8.6, crashes.Item3, 0.001);
             Assert.Equal(8.6, site.CombinedTotalCrashes, 0.001);
+            // No crashes observed: 0 × PropFI × 0.85 = 0 FI crashes, not 0 × (0 / 0) × 0.85 = NaN
+            site.Observed_FI = 0;
+            site.Observed_PDO = 0;
+            Assert.Equal(0, site.CMF1.FICrashes);
         }
 
         [Fact]

@@ -313,10 +313,10 @@ namespace MelvoVan.Core.CMFs
 
     protected override void UpdatePropFIAndPDO()
     {
-      if (Observed_Total.HasValue() && Observed_FI.HasValue())
+      if (Observed_Total.HasValue() && Observed_FI.HasValue() && Observed_Total > 0)
       {
-        // Example: 30 fatal plus injury of 100 total gives 0.30. A zero total gives infinity or
-        // NaN, and that is stored without raising a range error.
+        // Example: 30 fatal plus injury of 100 total gives 0.30. A zero total gives no
+        // proportion, so PropFI keeps its value.
         PropFI = Observed_FI / Observed_Total;
       }
     }

@@ -262,9 +262,10 @@ namespace MelvoVan.Core.CMFs
         /// </summary>
         protected override void UpdatePropFIAndPDO()
         {
-            // Both counts must have values. Example: 12 FI crashes out of 40 total give PropFI
-            // 0.3, which then passes through the PropFI range check.
-            if ((Observed_Total.HasValue()) && (Observed_FI.HasValue()))
+            // Both counts must have values, and the total must be above zero. Example: 12 FI
+            // crashes out of 40 total give PropFI 0.3, which then passes through the PropFI range
+            // check.
+            if ((Observed_Total.HasValue()) && (Observed_FI.HasValue()) && Observed_Total > 0)
             {
                 PropFI = Observed_FI / Observed_Total;
             }

@@ -338,7 +338,7 @@ namespace MelvoVan.Core.CMFs
         /// </summary>
         protected override void UpdatePropFIAndPDO()
         {
-            if (Observed_Total.HasValue() && Observed_FI.HasValue())
+            if (Observed_Total.HasValue() && Observed_FI.HasValue() && Observed_Total > 0)
                 PropFI = Observed_FI / Observed_Total;
         }
 
