@@ -512,9 +512,9 @@ namespace MelvoVan.Core {
         siteNo++;
         }
 
-      // The divisor is the number of child rows plus one, and only rows with SiteNo 2 count, so it
-      // counts the additional years of the first parent only.
-      var childrenCount = details.Where( s => s.SiteNo == 2 && s.IsChild ).Count() + 1;
+      // The divisor is the number of child rows plus one, and only rows with the first parent's
+      // site number count, so it counts the additional years of the first parent only.
+      var childrenCount = details.Where( s => s.SiteNo == ( PerformSiteEB || PerformAnalysisEB ? 2 : 1 ) && s.IsChild ).Count() + 1;
       // This query is lazy and runs after the inserts below; rows with the total flag still set
       // stay in the per-year sum.
       var siteTotals    = details.Where( s => s.IsTotal && !s.IsEBTotal );
@@ -543,7 +543,7 @@ namespace MelvoVan.Core {
           IsEBTotal = true,
           SiteNo    = 1
         } );
-        details.Insert( 3, new SiteSummaryDetail( Guid.Empty, "Total Expected Crashes (crashes/year)", new Tuple<double, double, double>( Nexpected_FI / childrenCount, Nexpected_PDO / childrenCount, Nexpected_Total / childrenCount ) ) {
+        details.Insert( 3, new SiteSummaryDetail( Guid.Empty, "Total Expected Crashes (crashes/year)", PerYear( new Tuple<double, double, double>( Nexpected_FI, Nexpected_PDO, Nexpected_Total ), childrenCount ) ) {
           IsEBTotal  = true,
           SiteNo     = 1,
           SpaceBelow = true
@@ -840,6 +840,12 @@ namespace MelvoVan.Core {
     public void CalcAnalysisEB () {
       double term_numerator = 0;
       double term_denominator = 0;
+
+      // Without an observed total there is nothing to weigh the predictions against.
+      if( _Observed_Total < 0 ) {
+        _Nexpected_FI = _Nexpected_PDO = _Nexpected_Total = NumberExtensions.EMPTY;
+        return;
+        }
 
       // The analysis-wide predicted sums run over every site, children included, so each
       // additional year adds to the totals.

@@ -206,6 +206,9 @@ namespace MelvoVan.Core.Tests
             rows = analysis.GetAnalysisSummary();
             Assert.Equal(6.145, rows[0].PredictedCrashes.Item3, 0.002);
             Assert.Equal(3.0725, rows[1].PredictedCrashes.Item3, 0.001);
+            // A alone (no EB, so it is site 1): per year 0.801 / 2 = 0.4005, not 0.801 / 1
+            analysis.Sites.RemoveAll(s => s == b || s.Parent == b.ID);
+            Assert.Equal(0.4005, analysis.GetAnalysisSummary()[1].PredictedCrashes.Item3, 0.001);
         }
 
         [Fact]

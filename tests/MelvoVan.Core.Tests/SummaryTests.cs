@@ -49,6 +49,16 @@ namespace MelvoVan.Core.Tests
             NoExpectedCrashes(new Ch12Analysis { PerformSiteEB = true }, new Ch12Intersection { IntersectionType = Ch12IntersectionTypes.Type3ST, AADTmajor = 10000, AADTminor = 2000 }, new Ch12Intersection());
         }
 
+        [Fact]
+        public void AnalysisEBWithoutObservedTotalGivesNoExpectedCrashes()
+        {
+            // No observed total entered: -666 for the period and per year, not the predictions
+            // blended with -666, nor -666 / 2 = -333.
+            var rows = TwoYears(new Ch10Analysis { PerformAnalysisEB = true }, new Ch10Segment { L = 1, AADT = 1000 }, new Ch10Segment()).GetAnalysisSummary();
+            Assert.Equal(-666, rows[2].PredictedCrashes.Item3);
+            Assert.Equal(-666, rows[3].PredictedCrashes.Item3);
+        }
+
         static void NoExpectedCrashes(AnalysisBase analysis, SiteBase parent, SiteBase year)
         {
             // Neither year has observed counts, so EB has nothing to weigh: -666, and per year
