@@ -459,25 +459,32 @@ namespace MelvoVanWPF
             if (!string.IsNullOrWhiteSpace(fileName))
             {
                 // The file stays open while deserializing; a file that cannot be parsed gives the
-                // compatibility message instead of a crash. Errors from File.OpenRead itself are
-                // not caught by this handler.
-                using (var file = File.OpenRead(fileName))
+                // compatibility message instead of a crash. A file that cannot be opened (moved,
+                // locked) gives the reason from File.OpenRead.
+                try
                 {
-                    try
+                    using (var file = File.OpenRead(fileName))
                     {
-                        Project = ProtoBuf.Serializer.Deserialize<Project>(file);
-                        // Name holds the full path the project was loaded from, not a stored
-                        // value; Save, SaveAll and DeleteAnalysis read and write this path.
-                        Project.Name = fileName;
-                        SyncProjectWithTreeview();
-                        UpdateMRU(fileName);
-                        AutoSaveTimer(true);
-                        OnPropertyChanged("IsProjectEnabled");
+                        try
+                        {
+                            Project = ProtoBuf.Serializer.Deserialize<Project>(file);
+                            // Name holds the full path the project was loaded from, not a stored
+                            // value; Save, SaveAll and DeleteAnalysis read and write this path.
+                            Project.Name = fileName;
+                            SyncProjectWithTreeview();
+                            UpdateMRU(fileName);
+                            AutoSaveTimer(true);
+                            OnPropertyChanged("IsProjectEnabled");
+                        }
+                        catch (Exception)
+                        {
+                            MessageBox.Show("The project file is not compatible with MelvoVan");
+                        }
                     }
-                    catch (Exception)
-                    {
-                        MessageBox.Show("The project file is not compatible with MelvoVan");
-                    }
+                }
+                catch (IOException ex)
+                {
+                    MessageBox.Show(ex.Message);
                 }
             }
             Mouse.OverrideCursor = null;
