@@ -55,8 +55,8 @@ namespace MelvoVan.Core
         [XmlIgnore]
         public override Guid ID
         {
-            // The ID is carried only in protobuf, because XML ignores it. A new Guid is assigned
-            // in the constructor and replaced on load.
+            // XML writes it too, as the ID attribute that CommonBase declares, so additional years
+            // keep their Parent link on load. The constructor's new Guid is replaced on load.
             get; set;
         }
 

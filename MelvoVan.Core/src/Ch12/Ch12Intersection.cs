@@ -4261,8 +4261,8 @@ namespace MelvoVan.Core.Ch12
             if (VPC_a_Total.HasValue() && VPC_b_Total.HasValue() && AADTmajor.HasValue() && AADTminor.HasValue() && VPC_c_Total.HasValue() && AADTminor.HasValue() && AADTmajor.HasValue() && VPC_d_Total.HasValue() && PedVol.HasValue() && VPC_e_Total.HasValue() && Nlanesx.HasValue())
             {
                 // This is the pedestrian SPF on total entering volume, the minor/major ratio,
-                // pedestrian volume and lanes crossed. PedVol of 0 is excluded by HasValue, so Log
-                // never receives 0.
+                // pedestrian volume and lanes crossed. PedVol of 0 gives Log of minus infinity, so
+                // the base count is 0.
                 VPC_Npedbase = Math.Exp(VPC_a_Total + VPC_b_Total * Math.Log(AADTmajor + AADTminor) + VPC_c_Total * Math.Log((double)AADTminor / (double)AADTmajor) + VPC_d_Total * Math.Log(PedVol) + VPC_e_Total * Nlanesx);
             }
         }
@@ -4332,8 +4332,8 @@ namespace MelvoVan.Core.Ch12
         {
             if (NbisvTotal_PV.HasValue() && NbisvTotal_An.HasValue() && NbisvTotal_FO.HasValue() && NbisvTotal_OO.HasValue() && NbisvTotal_OSVC.HasValue() && NbisvTotal_SVNC.HasValue() && Npedi.HasValue() && Nbikei.HasValue())
             {
-                // If Npedi or Nbikei is zero, this subtotal keeps its old value. Total_Total then
-                // does not update.
+                // If Npedi or Nbikei is unset (-666), this subtotal keeps its old value. Total_Total
+                // then does not update.
                 SVC_Subtotal_Total = NbisvTotal_PV + NbisvTotal_An + NbisvTotal_FO + NbisvTotal_OO + NbisvTotal_OSVC + NbisvTotal_SVNC + Npedi + Nbikei;
             }
         }
