@@ -481,6 +481,7 @@ namespace MelvoVan.Core {
       Tuple<double, double, double> listTotalEB = new Tuple<double, double, double>( 0, 0, 0 );
       // Site numbers start at 2 when an EB total row takes number 1, otherwise at 1.
       int siteNo = PerformSiteEB || PerformAnalysisEB ? 2 : 1;
+      int firstSiteNo = siteNo;
 
       foreach( var parent in Sites.OnlyParents().InOrder() ) {
         list = GetSiteSummary( parent.ID );
@@ -514,7 +515,7 @@ namespace MelvoVan.Core {
 
       // The divisor is the number of child rows plus one, and only rows with the first parent's
       // site number count, so it counts the additional years of the first parent only.
-      var childrenCount = details.Where( s => s.SiteNo == ( PerformSiteEB || PerformAnalysisEB ? 2 : 1 ) && s.IsChild ).Count() + 1;
+      var childrenCount = details.Where( s => s.SiteNo == firstSiteNo && s.IsChild ).Count() + 1;
       // This query is lazy and runs after the inserts below; rows with the total flag still set
       // stay in the per-year sum.
       var siteTotals    = details.Where( s => s.IsTotal && !s.IsEBTotal );
